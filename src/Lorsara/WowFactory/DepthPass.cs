@@ -1,0 +1,8 @@
+using Uno.Scenes;
+
+namespace Lorsara.WowFactory
+{
+    class DepthPass : Pass
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using Uno;
+
+
+namespace Uno.Drawing
+{
+	public enum BlendMode
+	{
+		Normal,
+		Add,
+		Screen,
+		Multiply
+	}
+
+}

@@ -1,0 +1,8 @@
+using Uno;
+
+
+namespace Uno.Tweening
+{
+	public delegate float EasingFunction (float t);
+
+}

@@ -1,0 +1,51 @@
+using Uno.Graphics;
+using Uno.Scenes;
+using Uno.Drawing;
+using Uno.Scripting;
+using Uno.Platform;
+using Uno.Text;
+using Uno;
+using Uno.Wire;
+using Uno.Scripting.Batch;
+using Uno.Styling;
+using Uno.Text.Styling;
+using Uno.UI.Data;
+using Uno.UI.Styling;
+using Uno.Input;
+using Uno.Designer;
+using Uno.UI.Controls.Primitives;
+
+namespace Uno.UI
+{
+	public abstract class ClickControl : ContentControl
+	{
+		protected override void OnPointerDown(PointerDownArgs args)
+		{
+			args.CapturePointer();
+			args.IsHandled = true;
+			base.OnPointerDown(args);
+		}
+
+		protected override void OnPointerUp(PointerUpArgs args)
+		{
+			if (args.IsPointerCaptured)
+			{
+				if (HitTest(args.PointCoord))
+				{
+					OnClick();
+					args.IsHandled = true;
+				}
+				args.ReleasePointer();
+			}
+			
+			base.OnPointerUp(args);
+		}
+
+		SceneEventHandler Click;
+		protected virtual void OnClick()
+		{
+			if (Click != null)
+			Click(this, new SceneEventArgs(this));
+		}
+	}
+}
