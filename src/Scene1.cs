@@ -5,7 +5,7 @@ using Uno.Content.Models;
 using Uno.Graphics;
 using Uno.Scenes.Designer;
 using Uno.Scenes;
-using Uno.Audio;
+namespace Untitled {
 public partial class Scene1: Uno.Scenes.Scene
 {
     void Update_uxid0()
@@ -119,4 +119,5 @@ public partial class Scene1: Uno.Scenes.Scene
         _uxModel0 = PreloadedResources.Add("Assets/Squid.fbx", (global::Uno.Content.Models.Model)global::Uno.Runtime.Implementation.Internal.BundleRegistry.Get((int)8));
         _uxModel1 = PreloadedResources.Add("Assets/skybox.DAE", (global::Uno.Content.Models.Model)global::Uno.Runtime.Implementation.Internal.BundleRegistry.Get((int)7));
     }
+}
 }

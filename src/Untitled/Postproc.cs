@@ -1,7 +1,6 @@
 using Uno;
 using Uno.Collections;
 using Uno.Graphics;
-using Uno.UX;
 using Uno.Content.Models;
 using Uno.Scenes;
 using Uno.Designer;

@@ -2,7 +2,6 @@ using Uno.Scenes;
 using Uno.Content.Models;
 using Uno;
 using Lorsara;
-using Lorsara.Extensions;
 
 namespace Lorsara.WowFactory
 {

@@ -1,11 +1,8 @@
-using Lorsara.Diagnostics;
 using Uno.Scenes;
 using Uno.Content.Models;
 using Uno.Graphics;
 using Uno;
-using Uno.Diagnostics;
 using Lorsara;
-using Lorsara.Extensions;
 
 namespace Lorsara.WowFactory
 {

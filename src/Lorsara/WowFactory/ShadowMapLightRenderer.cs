@@ -1,10 +1,7 @@
-using Lorsara.Diagnostics;
 using Uno.Scenes;
 using Uno.Graphics;
 using Uno;
-using Uno.Diagnostics;
 using Lorsara;
-using Lorsara.Extensions;
 
 namespace Lorsara.WowFactory
 {

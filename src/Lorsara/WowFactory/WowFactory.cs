@@ -2,11 +2,7 @@ using System;
 using Uno;
 using Uno.Designer;
 using Uno.Graphics;
-using Uno.Materials;
-using Uno.Graphics.Effects;
-using Uno.Diagnostics;
 using Uno.Scenes;
-using Uno.Resources;
 using Uno.Runtime.Implementation.Internal;
 using Uno.Runtime.Implementation.ShaderBackends.OpenGL;
 

@@ -1,13 +1,7 @@
 using Uno.Graphics;
 using Uno.Drawing;
 using Uno.Scenes;
-using Uno.Animation;
 using Uno.Content;
-using Uno.Geometry;
-using Uno.Scenes.Gestures;
-using Uno.Scenes.Visuals;
-using Uno.Internal;
-using Uno.Text;
 
 namespace Uno.UI
 {

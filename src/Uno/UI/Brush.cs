@@ -1,6 +1,5 @@
 using Uno;
 using Uno.Drawing;
-using Uno.Text;
 using Uno.Scenes;
 using Uno.Graphics;
 

@@ -3,18 +3,9 @@ using Uno.Graphics;
 using Uno.Drawing;
 using Uno.Scenes;
 using Uno.Platform;
-using Uno.Text;
 using Uno;
-using Uno.Wire;
-using Uno.Scripting;
-using Uno.Scripting.Batch;
 using Uno.Styling;
-using Uno.Text.Styling;
-using Uno.UI.Data;
-using Uno.UI.Styling;
-using Uno.Input;
 using Uno.Designer;
-using Uno.UI.Controls.Primitives;
 
 namespace Uno.UI
 {

@@ -1,9 +1,6 @@
 using Uno.Graphics;
 using System;
-using Uno.Geometry;
 using Uno.Drawing;
-using Uno.Scenes.Visuals;
-using Uno.Internal;
 using Uno.Runtime.Implementation;
 using Uno.Runtime.Implementation.Internal;
 using Uno.Runtime.Implementation.ShaderBackends;

@@ -2,19 +2,10 @@ using System;
 using Uno.Graphics;
 using Uno.Scenes;
 using Uno.Drawing;
-using Uno.Scripting;
 using Uno.Platform;
-using Uno.Text;
 using Uno;
-using Uno.Wire;
-using Uno.Scripting.Batch;
 using Uno.Styling;
-using Uno.Text.Styling;
-using Uno.UI.Data;
-using Uno.UI.Styling;
-using Uno.Input;
 using Uno.Designer;
-using Uno.UI.Controls.Primitives;
 
 namespace Uno.UI
 {
@@ -104,6 +95,13 @@ namespace Uno.UI
 			elm.VerticalAlignment = VerticalContentAlignment;
 		}
 		
+		static void ContentAlignmentChanged(Styleable obj, StylePropertyChangedArgs args)
+		{
+			var ctrl = obj as ContentControl;
+			if (ctrl.Content != null)
+			ctrl.ApplyContentAlignment(ctrl.Content);
+		}
+		
 		static void TextChangedInternal(Styleable obj, StylePropertyChangedArgs args)
 		{
 			var ctrl = obj as ContentControl;
@@ -166,7 +164,7 @@ namespace Uno.UI
 		
 		TransitionAnimation _activeContentAnimation;
 		
-		protected override void OnUpdate()
+		protected internal override void OnUpdate()
 		{
 			if (_activeContentAnimation != null)
 			_activeContentAnimation.Update();
@@ -176,7 +174,7 @@ namespace Uno.UI
 			Content.Update();
 		}
 		
-		protected override void OnBackgroundChanged()
+		protected internal override void OnBackgroundChanged()
 		{
 			if (_newContent != null)
 			_newContent.OnBackgroundChanged();

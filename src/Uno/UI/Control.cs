@@ -1,11 +1,6 @@
 using Uno;
 using Uno.Scenes;
 using Uno.Designer;
-using Uno.Reactive.Operators;
-using Uno.Reactive.States;
-using Uno.Reactive.Streams;
-using Uno.Reactive.IO;
-using Uno.UI.Primitives;
 using Uno.UI;
 using Uno.Styling;
 
@@ -48,7 +43,7 @@ namespace Uno.UI
 			get { return GetValue(AppearanceProperty); }
 		}
 				
-		protected override void OnUpdate()
+		protected internal override void OnUpdate()
 		{
 			if (AttachedAppearance == null) return;
 			AttachedAppearance.OnUpdate();

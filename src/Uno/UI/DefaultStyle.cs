@@ -4,7 +4,6 @@ using Uno.Content.Fonts;
 using Uno.Runtime.Implementation;
 using Uno.Runtime.Implementation.Internal;
 using Uno.UI;
-using Uno.UI.Primitives;
 
 namespace Uno.UI
 {

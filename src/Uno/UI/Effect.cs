@@ -1,6 +1,6 @@
 using Uno.Graphics;
 using Uno.Scenes;
-using Uno.Animation;
+using Uno.Styling;
 
 namespace Uno.UI
 {

@@ -225,7 +225,7 @@ namespace Uno.UI
 		}
 
 		[Hide]
-		protected Float2 DesiredSizeWithMargin
+		protected internal Float2 DesiredSizeWithMargin
 		{
 			[Hide] get
 			{
@@ -347,7 +347,7 @@ namespace Uno.UI
 			this.OnUpdate();
 		}
 
-		protected virtual void OnUpdate()
+		protected internal virtual void OnUpdate()
 		{ }
 
 		public virtual void FixedUpdate()
@@ -366,14 +366,14 @@ namespace Uno.UI
 			base.OnStylePropertyChanged(property);
 		}
 
-		protected virtual void OnAdded(INode parent)
+		protected internal virtual void OnAdded(INode parent)
 		{
 			_parent = parent;
 			this.InvalidateLayout();
 			this.InvalidateVisual();
 			InvalidateStyle();
 		}
-		protected virtual void OnRemoved(INode parent)
+		protected internal virtual void OnRemoved(INode parent)
 		{
 			if (_parent == parent)
 			{
@@ -968,7 +968,7 @@ namespace Uno.UI
 		#endregion Input
 
 		// helpers
-		protected virtual void OnBackgroundChanged() { }
+		protected internal virtual void OnBackgroundChanged() { }
 
 		protected Brush GetReadyBrush()
 		{

@@ -2,7 +2,7 @@ using Uno.Graphics;
 using Uno.Designer;
 using Uno.Styling;
 using Uno.Drawing;
-using Uno.Math;
+using static Uno.Math;
 using Uno.Content.Models;
 using Uno.Platform;
 

@@ -1,5 +1,5 @@
 using Uno.Scenes;
-using Uno.Math;
+using static Uno.Math;
 using Uno.Graphics;
 using Uno.Runtime.Implementation.Internal;
 using Uno.Runtime.Implementation.ShaderBackends.OpenGL;

@@ -115,12 +115,12 @@ namespace Uno.UI
 			return false;
 		}
 
-		protected override void OnUpdate()
+		protected internal override void OnUpdate()
 		{
 			for (int i = 0; i < Children.Count; i++) Children[i].Update();
 		}
 		
-		protected override void OnBackgroundChanged()
+		protected internal override void OnBackgroundChanged()
 		{
 			for (int i = 0; i < Children.Count; i++) Children[i].OnBackgroundChanged();
 		}

@@ -1,12 +1,11 @@
 using Uno.Collections;
-using Uno.Math;
+using static Uno.Math;
 using Uno.Graphics;
 using Uno.Content.Models;
 using Uno.Scenes;
 using Uno.Drawing;
 using Uno.Styling;
 using Uno.Designer;
-using Uno.Effects;
 
 namespace Uno.UI
 {

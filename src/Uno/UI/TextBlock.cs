@@ -4,7 +4,6 @@ using Uno.UI;
 using Uno.Graphics;
 using Uno.Scenes;
 using Uno.Styling;
-using Uno.Reactive;
 using Uno.Designer;
 
 namespace Uno.UI

@@ -34,6 +34,7 @@ namespace Uno.UI
 		Float2 MeasureString (TextBlock b, string s);
 		Float2 MeasureStringInVirtualPixels (TextBlock b, string s);
 		void WordWrap (TextBlock b, Float2 size, IList<string> result);
+		bool CanUse { get; }
 		void DrawTextBlock (TextBlock b, Float2 origin);
 	}
 
