@@ -56,7 +56,8 @@ namespace Uno.Styling
 
 		protected virtual void OnStylePropertyChanged(object property) { }
 
-		public bool HasValue(IStyleProperty property) { return _local.ContainsKey(property); }
+		/** Whether the element has a local value for the property or a style answers for it. */
+		public bool HasValue(IStyleProperty property) { return _local.ContainsKey(property) || StyleValue(property) != Style.NoValue; }
 
 		public T GetValue<TOwner, T>(StyleProperty<TOwner, T> property) { return (T)GetValue((IStyleProperty)property); }
 
@@ -99,21 +100,23 @@ namespace Uno.Styling
 			OnStylePropertyChanged(property);
 		}
 
+		object StyleValue(IStyleProperty property)
+		{
+			for (var s = this; s != null; s = s.StyleParent)
+			{
+				if (s.Style == null) continue;
+				var value = s.Style.Evaluate(this, property);
+				if (value != Style.NoValue) return value;
+			}
+			return Uno.UI.DefaultStyle.Style != null ? Uno.UI.DefaultStyle.Style.Evaluate(this, property) : Style.NoValue;
+		}
+
 		object Resolve(IStyleProperty property)
 		{
 			object value;
 			if (_local.TryGetValue(property, out value)) return value;
-			for (var s = this; s != null; s = s.StyleParent)
-			{
-				if (s.Style == null) continue;
-				value = s.Style.Evaluate(this, property);
-				if (value != Style.NoValue) return value;
-			}
-			if (Uno.UI.DefaultStyle.Style != null)
-			{
-				value = Uno.UI.DefaultStyle.Style.Evaluate(this, property);
-				if (value != Style.NoValue) return value;
-			}
+			value = StyleValue(property);
+			if (value != Style.NoValue) return value;
 			if ((property.Flags & PropertyFlags.Inherit) != 0 && StyleParent != null) return StyleParent.GetValue(property);
 			value = GetClassDefaultValue(property);
 			return value != Style.NoValue ? value : property.DefaultValue;

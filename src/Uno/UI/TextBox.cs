@@ -102,7 +102,7 @@ namespace Uno.UI
 				break;
 				case Key.Backspace:
 				if (_caret.Position > 0)
-				Text = txt.Substring(0, _caret.Position - 1) + txt.Substring(_caret.Position);
+				Text = txt.Substring(0, --_caret.Position) + txt.Substring(_caret.Position + 1);
 				break;
 				default:
 				break;
