@@ -100,7 +100,7 @@ static class Program
 		bool typedFocused = textBox.IsFocused;
 		Drag(Center(scroller), Center(scroller) - new Float2(0, 100));
 		var scrolled = scroller.ScrollPosition;
-		for (int i = 0; i < 30; i++) Frame();
+		for (int i = 0; i < 120; i++) Frame();
 		Click(Center(button));
 
 		Print("Button", button, "clicks " + button.Clicks);
