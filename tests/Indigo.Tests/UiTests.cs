@@ -299,6 +299,14 @@ namespace Indigo.Tests
 			Frames.Run(panel);
 			Assert.StartsWith("#a", Frames.Get<TextBlock>(textBox, "_textBlock").Text);
 
+			textBox.Text = "abc";
+			Frames.Run(panel);
+			var text = Frames.Get<TextBlock>(textBox, "_textBlock");
+			Application.Current.Window.RaisePointerDown(text.ToAbsolute(new Float2(17, 5)));
+			Application.Current.Window.RaisePointerUp(text.ToAbsolute(new Float2(17, 5)));
+			Application.Current.Window.RaiseTextInput("-");
+			Assert.Equal("ab-c", textBox.Text);
+
 			textBox.Text = "";
 			Frames.Run(panel);
 			Assert.Equal("", Frames.Get<TextBlock>(textBox, "_textBlock").Text);
