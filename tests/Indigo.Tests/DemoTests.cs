@@ -3,6 +3,7 @@ using Experimental.Audio;
 using Lorsara.WowFactory;
 using Uno;
 using Uno.Platform;
+using Uno.Runtime.Implementation.ShaderBackends.OpenGL;
 using Uno.Scenes;
 using Untitled;
 using Xunit;
@@ -228,8 +229,8 @@ namespace Indigo.Tests
 			var scene = NewScene();
 			Hold(scene, 37, 1);
 			Assert.Equal(new[] { 75, 76, 96, 97, 97, 65, 98 }, DrawFirstFactory(scene));
-			Assert.Contains(Uno.Runtime.Implementation.ShaderBackends.OpenGL.DrawLog.Frame, d => d.Program == 75 && d.Pass is DiffuseShininessPass);
-			Assert.Contains(Uno.Runtime.Implementation.ShaderBackends.OpenGL.DrawLog.Frame, d => d.Program == 76 && d.Pass is NormalDepthPass);
+			Assert.Contains(DrawLog.Frame, d => d.Program == 75 && d.Pass is DiffuseShininessPass);
+			Assert.Contains(DrawLog.Frame, d => d.Program == 76 && d.Pass is NormalDepthPass);
 
 			Hold(scene, 3, 1);
 			scene.WowFactory2.DOFEnabled = true;
@@ -277,7 +278,7 @@ namespace Indigo.Tests
 			scene.WowFactory2.Enabled = true;
 			Context.PushPass(new Lorsara.WowFactory.DepthPass());
 			Context.PushCamera(scene.Frustum1);
-			Uno.Runtime.Implementation.ShaderBackends.OpenGL.DrawLog.Frame.Clear();
+			DrawLog.Frame.Clear();
 			scene.WowFactory2.Draw();
 			Context.PopCamera();
 			Context.PopPass();
@@ -302,9 +303,9 @@ namespace Indigo.Tests
 			Assert.Equal(new[] { 70, 71, 72, 73, 74 }, post);
 			Assert.Equal(1.0f, Frames.Get<float>(scene.Postproc1, "index"));
 			Assert.Equal(locked, FramebufferPool.LockedCount);
-			var distort = Uno.Runtime.Implementation.ShaderBackends.OpenGL.DrawLog.Frame.First(d => d.Program == 70);
+			var distort = DrawLog.Frame.First(d => d.Program == 70);
 			Assert.Same(Application.Current.Window.Backbuffer, distort.RenderTarget);
-			Assert.NotSame(Application.Current.Window.Backbuffer, Uno.Runtime.Implementation.ShaderBackends.OpenGL.DrawLog.Frame.First(d => d.Program == 96).RenderTarget);
+			Assert.NotSame(Application.Current.Window.Backbuffer, DrawLog.Frame.First(d => d.Program == 96).RenderTarget);
 		}
 
 		[Fact]
@@ -322,7 +323,7 @@ namespace Indigo.Tests
 			var programs = Frames.Programs();
 			Assert.Equal(9 * 3, programs.Count(p => p == 81 || p == 86 || p == 91));
 			Assert.Equal(9 * 3, programs.Count(p => p == 82 || p == 87 || p == 92));
-			Assert.Equal(cubes * 24, Uno.Runtime.Implementation.ShaderBackends.OpenGL.DrawLog.Frame.First(d => d.Program == 81).Count);
+			Assert.Equal(cubes * 24, DrawLog.Frame.First(d => d.Program == 81).Count);
 
 			Hold(scene, 37, 2);
 			Frames.Run(scene);
@@ -338,7 +339,7 @@ namespace Indigo.Tests
 			{
 				Context.PushPass(pass);
 				Context.PushCamera(scene.Frustum1);
-				Uno.Runtime.Implementation.ShaderBackends.OpenGL.DrawLog.Frame.Clear();
+				DrawLog.Frame.Clear();
 				scene.TunnelBatch1.Draw();
 				scene.ModelBatcher1.Draw();
 				Context.PopCamera();
@@ -356,7 +357,7 @@ namespace Indigo.Tests
 			Hold(scene, 57, 50);
 			Hold(scene, 60, 1);
 			Frames.Run(scene);
-			var frame = Uno.Runtime.Implementation.ShaderBackends.OpenGL.DrawLog.Frame;
+			var frame = DrawLog.Frame;
 			Assert.Equal(2, frame.Count(d => d.Program == 13 && d.Count == 36));
 			Assert.Contains(61, Frames.Programs());
 			Assert.Equal(50, scene.PointLight1PointLight.Range);

@@ -44,24 +44,17 @@ namespace Indigo.Tests
 
 		public static int[] Programs() { return DrawLog.Frame.Select(d => d.Program).ToArray(); }
 
-		public static T Get<T>(object o, string field)
+		static FieldInfo Field(object o, string name)
 		{
 			for (var t = o.GetType(); t != null; t = t.BaseType)
 			{
-				var f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (f != null) return (T)f.GetValue(o);
+				var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+				if (f != null) return f;
 			}
-			throw new System.MissingFieldException(field);
+			throw new System.MissingFieldException(name);
 		}
 
-		public static void Set(object o, string field, object value)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (f != null) { f.SetValue(o, value); return; }
-			}
-			throw new System.MissingFieldException(field);
-		}
+		public static T Get<T>(object o, string field) { return (T)Field(o, field).GetValue(o); }
+		public static void Set(object o, string field, object value) { Field(o, field).SetValue(o, value); }
 	}
 }
