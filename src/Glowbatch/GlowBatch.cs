@@ -70,6 +70,7 @@ namespace Glowbatch
         public float CubeScale
         {
             get{ return this._CubeScale; }
+            set { _CubeScale = value; }
         }
 
 
@@ -137,7 +138,7 @@ namespace Glowbatch
                 .Uniform( 14, Context.Camera.Transform.AbsolutePosition)
                 .Uniform( 15, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
                 .Uniform( 16, Matrix.Transpose(Matrix.Invert(Float4x4.Identity)))
-                .Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+                .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
         }
         GLDrawCall _draw_102d647e;
         

@@ -72,7 +72,7 @@ namespace ModelBatch
 		{
 			Float2 res;
 			res.X = tile % 50;
-			res.Y = Math.Ceil((float)(tile / 50)) - 1;
+			res.Y = Math.Ceil((float)tile / 50) - 1;
 			if (res.X == 0) res.X = 1;
 			return res;
 		}
@@ -90,7 +90,7 @@ namespace ModelBatch
 				_draw_25c08971.Uniform(4, (float)Uno.Application.Current.FrameTime);
 				_draw_25c08971.Uniform(5, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection));
 				_draw_25c08971.Uniform(6, OnDraw_PixelColor_25c08971_9_5_5);
-				_draw_25c08971.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_25c08971.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (Context.Pass is NormalDepthPass)
 			{
@@ -111,7 +111,7 @@ namespace ModelBatch
 				_draw_25c08a18.Uniform(9, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection));
 				_draw_25c08a18.Uniform(10, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.View));
 				_draw_25c08a18.Uniform(11, Matrix.Transpose(Matrix.Invert(Float4x4.Identity)));
-				_draw_25c08a18.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_25c08a18.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (Context.Pass is Lorsara.WowFactory.DepthPass)
 			{
@@ -126,25 +126,25 @@ namespace ModelBatch
 				_draw_25c08a37.Uniform(6, Context.Camera.Frustum.ZFar - Context.Camera.Frustum.ZNear);
 				_draw_25c08a37.Uniform(7, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection));
 				_draw_25c08a37.Uniform(8, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.View));
-				_draw_25c08a37.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_25c08a37.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (!(Context.Pass is EmissivePass))
 			{
 				if (Context.Pass is Uno.Scenes.DepthPass)
 				{
-					_draw_25c089f5.WriteRed = false;
-					_draw_25c089f5.WriteGreen = false;
-					_draw_25c089f5.WriteBlue = false;
-					_draw_25c089f5.WriteAlpha = false;
-					_draw_25c089f5.LineWidth = 1.0f;
-					_draw_25c089f5.Use();
-					_draw_25c089f5.Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0);
-					_draw_25c089f5.Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0);
-					_draw_25c089f5.Uniform(2, offsetX);
-					_draw_25c089f5.Uniform(3, offsetY);
-					_draw_25c089f5.Uniform(4, (float)Uno.Application.Current.FrameTime);
-					_draw_25c089f5.Uniform(5, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection));
-					_draw_25c089f5.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+					_draw_25c089d6.WriteRed = false;
+					_draw_25c089d6.WriteGreen = false;
+					_draw_25c089d6.WriteBlue = false;
+					_draw_25c089d6.WriteAlpha = false;
+					_draw_25c089d6.LineWidth = 1.0f;
+					_draw_25c089d6.Use();
+					_draw_25c089d6.Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0);
+					_draw_25c089d6.Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0);
+					_draw_25c089d6.Uniform(2, offsetX);
+					_draw_25c089d6.Uniform(3, offsetY);
+					_draw_25c089d6.Uniform(4, (float)Uno.Application.Current.FrameTime);
+					_draw_25c089d6.Uniform(5, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection));
+					_draw_25c089d6.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 				}
 				else if (Context.Pass is DefaultPass)
 				{
@@ -156,7 +156,7 @@ namespace ModelBatch
 					_draw_25c089f5.Uniform(3, offsetY);
 					_draw_25c089f5.Uniform(4, (float)Uno.Application.Current.FrameTime);
 					_draw_25c089f5.Uniform(5, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection));
-					_draw_25c089f5.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+					_draw_25c089f5.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 				}
 			}
 			if (Context.Pass is DiffuseShininessPass)
@@ -170,7 +170,7 @@ namespace ModelBatch
 				_draw_25c08e9b.Uniform(4, (float)Uno.Application.Current.FrameTime);
 				_draw_25c08e9b.Uniform(5, Matrix.Mul(OnDraw_ScalingMatrix_25c08e9b_2_43_6, Context.Camera.Frustum.ViewProjection));
 				_draw_25c08e9b.Uniform(6, OnDraw_PixelColor_25c08971_9_5_5);
-				_draw_25c08e9b.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_25c08e9b.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (Context.Pass is NormalDepthPass)
 			{
@@ -191,7 +191,7 @@ namespace ModelBatch
 				_draw_25c08efc.Uniform(9, Matrix.Mul(OnDraw_ScalingMatrix_25c08e9b_2_43_6, Context.Camera.Frustum.ViewProjection));
 				_draw_25c08efc.Uniform(10, Matrix.Mul(OnDraw_ScalingMatrix_25c08e9b_2_43_6, Context.Camera.Frustum.View));
 				_draw_25c08efc.Uniform(11, OnDraw_WorldInverseTranspose_25c08efc_2_49_12);
-				_draw_25c08efc.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_25c08efc.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (Context.Pass is Lorsara.WowFactory.DepthPass)
 			{
@@ -206,25 +206,25 @@ namespace ModelBatch
 				_draw_fce05f9c.Uniform(6, Context.Camera.Frustum.ZFar - Context.Camera.Frustum.ZNear);
 				_draw_fce05f9c.Uniform(7, Matrix.Mul(OnDraw_ScalingMatrix_25c08e9b_2_43_6, Context.Camera.Frustum.ViewProjection));
 				_draw_fce05f9c.Uniform(8, Matrix.Mul(OnDraw_ScalingMatrix_25c08e9b_2_43_6, Context.Camera.Frustum.View));
-				_draw_fce05f9c.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_fce05f9c.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (!(Context.Pass is EmissivePass))
 			{
 				if (Context.Pass is Uno.Scenes.DepthPass)
 				{
-					_draw_ec0c6f92.WriteRed = false;
-					_draw_ec0c6f92.WriteGreen = false;
-					_draw_ec0c6f92.WriteBlue = false;
-					_draw_ec0c6f92.WriteAlpha = false;
-					_draw_ec0c6f92.LineWidth = 1.0f;
-					_draw_ec0c6f92.Use();
-					_draw_ec0c6f92.Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0);
-					_draw_ec0c6f92.Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0);
-					_draw_ec0c6f92.Uniform(2, offsetX);
-					_draw_ec0c6f92.Uniform(3, offsetY);
-					_draw_ec0c6f92.Uniform(4, (float)Uno.Application.Current.FrameTime);
-					_draw_ec0c6f92.Uniform(5, Matrix.Mul(OnDraw_ScalingMatrix_25c08e9b_2_43_6, Context.Camera.Frustum.ViewProjection));
-					_draw_ec0c6f92.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+					_draw_4a9940d7.WriteRed = false;
+					_draw_4a9940d7.WriteGreen = false;
+					_draw_4a9940d7.WriteBlue = false;
+					_draw_4a9940d7.WriteAlpha = false;
+					_draw_4a9940d7.LineWidth = 1.0f;
+					_draw_4a9940d7.Use();
+					_draw_4a9940d7.Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0);
+					_draw_4a9940d7.Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0);
+					_draw_4a9940d7.Uniform(2, offsetX);
+					_draw_4a9940d7.Uniform(3, offsetY);
+					_draw_4a9940d7.Uniform(4, (float)Uno.Application.Current.FrameTime);
+					_draw_4a9940d7.Uniform(5, Matrix.Mul(OnDraw_ScalingMatrix_25c08e9b_2_43_6, Context.Camera.Frustum.ViewProjection));
+					_draw_4a9940d7.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 				}
 				else if (Context.Pass is DefaultPass)
 				{
@@ -236,7 +236,7 @@ namespace ModelBatch
 					_draw_ec0c6f92.Uniform(3, offsetY);
 					_draw_ec0c6f92.Uniform(4, (float)Uno.Application.Current.FrameTime);
 					_draw_ec0c6f92.Uniform(5, Matrix.Mul(OnDraw_ScalingMatrix_25c08e9b_2_43_6, Context.Camera.Frustum.ViewProjection));
-					_draw_ec0c6f92.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+					_draw_ec0c6f92.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 				}
 			}
 			if (Context.Pass is DiffuseShininessPass)
@@ -250,7 +250,7 @@ namespace ModelBatch
 				_draw_39c3bcee.Uniform(4, (float)Uno.Application.Current.FrameTime);
 				_draw_39c3bcee.Uniform(5, Matrix.Mul(OnDraw_ScalingMatrix_39c3bcee_2_43_6, Context.Camera.Frustum.ViewProjection));
 				_draw_39c3bcee.Uniform(6, OnDraw_PixelColor_25c08971_9_5_5);
-				_draw_39c3bcee.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_39c3bcee.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (Context.Pass is NormalDepthPass)
 			{
@@ -271,7 +271,7 @@ namespace ModelBatch
 				_draw_1e86abd1.Uniform(9, Matrix.Mul(OnDraw_ScalingMatrix_39c3bcee_2_43_6, Context.Camera.Frustum.ViewProjection));
 				_draw_1e86abd1.Uniform(10, Matrix.Mul(OnDraw_ScalingMatrix_39c3bcee_2_43_6, Context.Camera.Frustum.View));
 				_draw_1e86abd1.Uniform(11, OnDraw_WorldInverseTranspose_1e86abd1_2_49_12);
-				_draw_1e86abd1.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_1e86abd1.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (Context.Pass is Lorsara.WowFactory.DepthPass)
 			{
@@ -286,25 +286,25 @@ namespace ModelBatch
 				_draw_6c3f8d0c.Uniform(6, Context.Camera.Frustum.ZFar - Context.Camera.Frustum.ZNear);
 				_draw_6c3f8d0c.Uniform(7, Matrix.Mul(OnDraw_ScalingMatrix_39c3bcee_2_43_6, Context.Camera.Frustum.ViewProjection));
 				_draw_6c3f8d0c.Uniform(8, Matrix.Mul(OnDraw_ScalingMatrix_39c3bcee_2_43_6, Context.Camera.Frustum.View));
-				_draw_6c3f8d0c.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+				_draw_6c3f8d0c.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 			}
 			else if (!(Context.Pass is EmissivePass))
 			{
 				if (Context.Pass is Uno.Scenes.DepthPass)
 				{
-					_draw_5b6b9d02.WriteRed = false;
-					_draw_5b6b9d02.WriteGreen = false;
-					_draw_5b6b9d02.WriteBlue = false;
-					_draw_5b6b9d02.WriteAlpha = false;
-					_draw_5b6b9d02.LineWidth = 1.0f;
-					_draw_5b6b9d02.Use();
-					_draw_5b6b9d02.Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0);
-					_draw_5b6b9d02.Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0);
-					_draw_5b6b9d02.Uniform(2, offsetX);
-					_draw_5b6b9d02.Uniform(3, offsetY);
-					_draw_5b6b9d02.Uniform(4, (float)Uno.Application.Current.FrameTime);
-					_draw_5b6b9d02.Uniform(5, Matrix.Mul(OnDraw_ScalingMatrix_39c3bcee_2_43_6, Context.Camera.Frustum.ViewProjection));
-					_draw_5b6b9d02.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+					_draw_db2bbc7.WriteRed = false;
+					_draw_db2bbc7.WriteGreen = false;
+					_draw_db2bbc7.WriteBlue = false;
+					_draw_db2bbc7.WriteAlpha = false;
+					_draw_db2bbc7.LineWidth = 1.0f;
+					_draw_db2bbc7.Use();
+					_draw_db2bbc7.Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0);
+					_draw_db2bbc7.Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0);
+					_draw_db2bbc7.Uniform(2, offsetX);
+					_draw_db2bbc7.Uniform(3, offsetY);
+					_draw_db2bbc7.Uniform(4, (float)Uno.Application.Current.FrameTime);
+					_draw_db2bbc7.Uniform(5, Matrix.Mul(OnDraw_ScalingMatrix_39c3bcee_2_43_6, Context.Camera.Frustum.ViewProjection));
+					_draw_db2bbc7.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 				}
 				else if (Context.Pass is DefaultPass)
 				{
@@ -316,7 +316,7 @@ namespace ModelBatch
 					_draw_5b6b9d02.Uniform(3, offsetY);
 					_draw_5b6b9d02.Uniform(4, (float)Uno.Application.Current.FrameTime);
 					_draw_5b6b9d02.Uniform(5, Matrix.Mul(OnDraw_ScalingMatrix_39c3bcee_2_43_6, Context.Camera.Frustum.ViewProjection));
-					_draw_5b6b9d02.Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
+					_draw_5b6b9d02.Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer);
 				}
 			}
 		}

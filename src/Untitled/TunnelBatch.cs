@@ -145,7 +145,7 @@ namespace Untitled
                     .Uniform( 9, tunnelBatch.Const3)
                     .Uniform( 10, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
                     .Uniform( 11, OnDraw_PixelColor_490eff2f_9_5_9)
-                    .Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as NormalDepthPass != null) {
+                    .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as NormalDepthPass != null) {
                 _draw_d9ae3de0.LineWidth  = 1f;
                 _draw_d9ae3de0
                     .Use()
@@ -166,7 +166,7 @@ namespace Untitled
                     .Uniform( 14, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
                     .Uniform( 15, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.View))
                     .Uniform( 16, Matrix.Transpose(Matrix.Invert(Float4x4.Identity)))
-                    .Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as Lorsara.WowFactory.DepthPass != null) {
+                    .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as Lorsara.WowFactory.DepthPass != null) {
                 _draw_383b0f25.LineWidth  = 1f;
                 _draw_383b0f25
                     .Use()
@@ -184,13 +184,13 @@ namespace Untitled
                     .Uniform( 11, (Context.Camera.Frustum.ZFar - Context.Camera.Frustum.ZNear))
                     .Uniform( 12, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
                     .Uniform( 13, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.View))
-                    .Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as EmissivePass != null) {
+                    .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as EmissivePass != null) {
                 } else { if (Context.Pass as Uno.Scenes.DepthPass != null) {
-                _draw_6ab6df43.WriteRed = false;
-                _draw_6ab6df43.WriteGreen = false;
-                _draw_6ab6df43.WriteBlue = false;
-                _draw_6ab6df43.WriteAlpha = false;_draw_6ab6df43.LineWidth  = 1f;
-                _draw_6ab6df43
+                _draw_c2a0dfe.WriteRed = false;
+                _draw_c2a0dfe.WriteGreen = false;
+                _draw_c2a0dfe.WriteBlue = false;
+                _draw_c2a0dfe.WriteAlpha = false;_draw_c2a0dfe.LineWidth  = 1f;
+                _draw_c2a0dfe
                     .Use()
                     .Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0)
                     .Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0)
@@ -203,7 +203,7 @@ namespace Untitled
                     .Uniform( 8, tunnelBatch.Const2)
                     .Uniform( 9, tunnelBatch.Const3)
                     .Uniform( 10, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
-                    .Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as DefaultPass != null) {
+                    .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as DefaultPass != null) {
                 _draw_6ab6df43.LineWidth  = 1f;
                 _draw_6ab6df43
                     .Use()
@@ -218,7 +218,7 @@ namespace Untitled
                     .Uniform( 8, tunnelBatch.Const2)
                     .Uniform( 9, tunnelBatch.Const3)
                     .Uniform( 10, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
-                    .Draw(SingleBatch.VertexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); }}}}}} }
+                    .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); }}}}}} }
 
         GLDrawCall _draw_490eff2f;
         GLDrawCall _draw_d9ae3de0;

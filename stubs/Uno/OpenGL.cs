@@ -19,6 +19,7 @@ namespace Uno.Runtime.Implementation.ShaderBackends.OpenGL
 		public int Count;
 		public Framebuffer RenderTarget;
 		public Scenes.Pass Pass;
+		public bool WritesColor;
 	}
 
 	public static class DrawLog
@@ -70,7 +71,7 @@ namespace Uno.Runtime.Implementation.ShaderBackends.OpenGL
 
 		void Record(int count)
 		{
-			DrawLog.Frame.Add(new DrawRecord { Program = Program.BundleIndex, Count = count, RenderTarget = Scenes.Context.RenderTarget, Pass = Scenes.Context.Pass });
+			DrawLog.Frame.Add(new DrawRecord { Program = Program.BundleIndex, Count = count, RenderTarget = Scenes.Context.RenderTarget, Pass = Scenes.Context.Pass, WritesColor = WriteRed || WriteGreen || WriteBlue || WriteAlpha });
 		}
 	}
 }

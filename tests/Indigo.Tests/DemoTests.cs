@@ -260,6 +260,14 @@ namespace Indigo.Tests
 			scene.WowFactory1.LShadows = true;
 			Assert.DoesNotContain(60, DrawFirstFactory(scene));
 
+			var environment = new Entity();
+			environment.Components.Add(new Transform());
+			environment.Components.Add(new EnvironmentLight { Color = new Float3(1, 0.5f, 0), Multiplier = 2 });
+			scene.WowFactory1.Children.Add(environment);
+			Assert.Contains(63, DrawFirstFactory(scene));
+			var renderer = Frames.Get<EnvironmentLightRenderer>(scene.WowFactory1, "_envRenderer");
+			Assert.Equal(new Float3(2, 1, 0), Frames.Get<GLDrawCall>(renderer, "_draw_b8d117e9").Inputs[4]);
+
 			spot.Multiplier = 1;
 			scene.WowFactory1.LEnabled = false;
 			scene.WowFactory1.AOEnabled = false;
@@ -323,11 +331,13 @@ namespace Indigo.Tests
 			var programs = Frames.Programs();
 			Assert.Equal(9 * 3, programs.Count(p => p == 81 || p == 86 || p == 91));
 			Assert.Equal(9 * 3, programs.Count(p => p == 82 || p == 87 || p == 92));
-			Assert.Equal(cubes * 24, DrawLog.Frame.First(d => d.Program == 81).Count);
 
 			Hold(scene, 37, 2);
+			scene.GlowBatch1.CubeScale = 2;
 			Frames.Run(scene);
 			Assert.Equal(2, Frames.Programs().Count(p => p == 80));
+			Assert.Equal(cubes * 36, DrawLog.Frame.First(d => d.Program == 80).Count);
+			Assert.Equal(2f, Frames.Get<GLDrawCall>(scene.GlowBatch1, "_draw_102d647e").Inputs[4]);
 		}
 
 		[Fact]
@@ -344,8 +354,9 @@ namespace Indigo.Tests
 				scene.ModelBatcher1.Draw();
 				Context.PopCamera();
 				Context.PopPass();
-				var expected = pass is EmissivePass ? new int[0] : pass is Lorsara.WowFactory.DepthPass ? new[] { 77, 83, 88, 93 } : new[] { 79, 85, 90, 95 };
+				var expected = pass is EmissivePass ? new int[0] : pass is Lorsara.WowFactory.DepthPass ? new[] { 77, 83, 88, 93 } : pass is DefaultPass ? new[] { 79, 85, 90, 95 } : new[] { 78, 84, 89, 94 };
 				Assert.Equal(expected, Frames.Programs());
+				Assert.All(DrawLog.Frame, d => Assert.Equal(new object[] { 65535 / 24 * 36, !(pass is Uno.Scenes.DepthPass) }, new object[] { d.Count, d.WritesColor }));
 			}
 		}
 
@@ -359,7 +370,7 @@ namespace Indigo.Tests
 			Frames.Run(scene);
 			var frame = DrawLog.Frame;
 			Assert.Equal(2, frame.Count(d => d.Program == 13 && d.Count == 36));
-			Assert.Contains(61, Frames.Programs());
+			Assert.Equal(Uno.Content.Models.MeshGenerator.CreateSphere(new Float3(0), 1, 32, 32).IndexCount, frame.First(d => d.Program == 61).Count);
 			Assert.Equal(50, scene.PointLight1PointLight.Range);
 		}
 	}

@@ -26,14 +26,14 @@ namespace Lorsara.WowFactory
             _draw_b8d117e9.Uniform(1, ((Uno.Scenes.Light)light).Range);
             _draw_b8d117e9.Uniform(2, ((Uno.Scenes.Light)light).Entity.Transform.Absolute);
             _draw_b8d117e9.Uniform(3, Context.Camera.Frustum.ViewProjection);
-            _draw_b8d117e9.Uniform(4, light.Color);
+            _draw_b8d117e9.Uniform(4, light.Color * light.Multiplier);
             _draw_b8d117e9.Uniform(5, base.NormalDepth.Near);
             _draw_b8d117e9.Uniform(6, base.NormalDepth.Far);
             _draw_b8d117e9.Uniform(7, Context.Camera.Transform.Absolute);
             _draw_b8d117e9.Sampler(8, DiffuseShininess.Texture, Uno.Graphics.SamplerState.NearestClamp);
             _draw_b8d117e9.Sampler(9, light.EnvironmentMap, Uno.Graphics.SamplerState.LinearWrap);
             _draw_b8d117e9.Sampler(10, NormalDepth.Texture, Uno.Graphics.SamplerState.NearestClamp);
-            _draw_b8d117e9.Draw(Visit_Mesh_b8d117e9_7_0_14.Batches[0].VertexCount, Visit_Mesh_b8d117e9_7_0_14.Batches[0].Indices.DataType, Visit_Mesh_b8d117e9_7_0_14.Batches[0].Indices.IndexBuffer);
+            _draw_b8d117e9.Draw(Visit_Mesh_b8d117e9_7_0_14.Batches[0].IndexCount, Visit_Mesh_b8d117e9_7_0_14.Batches[0].Indices.DataType, Visit_Mesh_b8d117e9_7_0_14.Batches[0].Indices.IndexBuffer);
         }
         public EnvironmentLightRenderer(GBuffer buffer)
             :   base(buffer)

@@ -58,7 +58,7 @@ namespace Lorsara.WowFactory
             _draw_b572fb29.Uniform(9, Uno.Vector.TransformCoordinate(new Uno.Float3(0f), Uno.Matrix.Mul(((Uno.Scenes.Light)light).Entity.Transform.Absolute, Context.Camera.Frustum.View)));
             _draw_b572fb29.Sampler(10, base.DiffuseShininess.Texture, Uno.Graphics.SamplerState.NearestClamp);
             _draw_b572fb29.Sampler(11, NormalDepth.Texture, Uno.Graphics.SamplerState.NearestClamp);
-            _draw_b572fb29.Draw(Visit_Mesh_b572fb29_7_0_24.Batches[0].VertexCount, Visit_Mesh_b572fb29_7_0_24.Batches[0].Indices.DataType, Visit_Mesh_b572fb29_7_0_24.Batches[0].Indices.IndexBuffer);
+            _draw_b572fb29.Draw(Visit_Mesh_b572fb29_7_0_24.Batches[0].IndexCount, Visit_Mesh_b572fb29_7_0_24.Batches[0].Indices.DataType, Visit_Mesh_b572fb29_7_0_24.Batches[0].Indices.IndexBuffer);
         }
         bool _DrawShadows = false;
         public bool DrawShadows
