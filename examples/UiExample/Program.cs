@@ -7,12 +7,6 @@ using Uno.Platform;
 using Uno.Scenes;
 using Uno.UI;
 
-class CountingButton : Button
-{
-	public int Clicks;
-	protected override void OnClick() { Clicks++; base.OnClick(); }
-}
-
 static class Program
 {
 	static DockPanel root;
@@ -59,7 +53,9 @@ static class Program
 		window.Size = new Int2(800, 600);
 		window.Output = Console.Out;
 
-		var button = new CountingButton { Text = "Press" };
+		var button = new Button { Text = "Press" };
+		int clicks = 0;
+		button.Click += (sender, args) => clicks++;
 		var checkBox = new CheckBox();
 		var slider = new Slider();
 		slider.SetValue(Element.WidthProperty, 200f);
@@ -103,7 +99,7 @@ static class Program
 		for (int i = 0; i < 120; i++) Frame();
 		Click(Center(button));
 
-		Print("Button", button, "clicks " + button.Clicks);
+		Print("Button", button, "clicks " + clicks);
 		Print("CheckBox", checkBox, "checked " + checkBox.IsChecked);
 		Print("Slider", slider, "value " + slider.Value.ToString("0.0"));
 		Print("TextBox", textBox, "text \"" + textBox.Text + "\", focused while typing " + (emptyFocused && typedFocused) + ", after the click elsewhere " + textBox.IsFocused);

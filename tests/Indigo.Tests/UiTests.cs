@@ -56,6 +56,10 @@ namespace Indigo.Tests
 			Assert.Equal(new Float2(100, 16), At(fill));
 			Assert.Equal(new Float2(800 - 100 - 50, 600 - 32), fill.ActualSize);
 			Assert.Equal(new Float2(100 + 650 - 8, 32), At(fill.Children[1]));
+
+			dock.LastChildFill = false;
+			Frames.Run(dock);
+			Assert.Equal(new Float2(8, 600 - 32), fill.ActualSize);
 		}
 
 		[Fact]
@@ -78,6 +82,22 @@ namespace Indigo.Tests
 			Assert.Equal(new Float2(16, 16), label.ActualSize);
 			button.Text = null;
 			Assert.Null(button.Content);
+
+			var appearance = new CountingElement();
+			var styled = With(With(new Button { Text = "Go" }, Element.HorizontalAlignmentProperty, HorizontalAlignment.Left), Control.AppearanceProperty, appearance);
+			panel.Children.Add(styled);
+			Frames.Run(panel);
+			((TextBlock)styled.Content).Text = "Go further";
+			Frames.Run(panel);
+			Assert.Equal(new Float2(92, 588), styled.ActualSize);
+			Assert.Equal(styled.ActualSize, appearance.ActualSize);
+			Assert.Equal(2, appearance.Updates);
+		}
+
+		class CountingElement : Element
+		{
+			public int Updates;
+			protected internal override void OnUpdate() { Updates++; }
 		}
 
 		[Fact]
@@ -167,8 +187,12 @@ namespace Indigo.Tests
 		[Fact]
 		public void A_button_clicks_only_when_released_over_it_and_a_check_box_toggles()
 		{
-			var button = new CountingButton { Text = "Press" };
-			var box = new CountingCheckBox();
+			var button = new Button { Text = "Press" };
+			var box = new CheckBox();
+			int clicks = 0, checks = 0, unchecks = 0;
+			button.Click += (s, e) => clicks++;
+			box.Checked += (s, e) => checks++;
+			box.Unchecked += (s, e) => unchecks++;
 			var panel = new StackPanel();
 			panel.Children.Add(button);
 			panel.Children.Add(box);
@@ -177,32 +201,19 @@ namespace Indigo.Tests
 
 			window.RaisePointerDown(Center(button));
 			window.RaisePointerUp(Center(button));
-			Assert.Equal(1, button.Clicks);
+			Assert.Equal(1, clicks);
 			window.RaisePointerDown(Center(button));
 			window.RaisePointerUp(new Float2(700, 500));
-			Assert.Equal(1, button.Clicks);
+			Assert.Equal(1, clicks);
 
 			window.RaisePointerDown(Center(box));
 			window.RaisePointerUp(Center(box));
 			Assert.True(box.IsChecked);
-			Assert.Equal(1, box.Checks);
+			Assert.Equal(1, checks);
 			window.RaisePointerDown(Center(box));
 			window.RaisePointerUp(Center(box));
 			Assert.False(box.IsChecked);
-			Assert.Equal(1, box.Unchecks);
-		}
-
-		class CountingButton : Button
-		{
-			public int Clicks;
-			protected override void OnClick() { Clicks++; base.OnClick(); }
-		}
-
-		class CountingCheckBox : CheckBox
-		{
-			public int Checks, Unchecks;
-			protected override void OnChecked() { Checks++; base.OnChecked(); }
-			protected override void OnUnchecked() { Unchecks++; base.OnUnchecked(); }
+			Assert.Equal(1, unchecks);
 		}
 
 		[Fact]
@@ -217,7 +228,9 @@ namespace Indigo.Tests
 			Assert.Equal(0, slider.Value);
 			window.RaisePointerMove(slider.ToAbsolute(new Float2(100, 15)));
 			Assert.Equal(50, slider.Value, 3);
-			window.RaisePointerUp(slider.ToAbsolute(new Float2(185, 15)));
+			window.RaisePointerMove(slider.ToAbsolute(new Float2(-100, 15)));
+			Assert.Equal(0, slider.Value);
+			window.RaisePointerUp(slider.ToAbsolute(new Float2(300, 15)));
 			Assert.Equal(100, slider.Value, 3);
 			window.RaisePointerMove(slider.ToAbsolute(new Float2(15, 15)));
 			Assert.Equal(100, slider.Value, 3);
@@ -329,6 +342,9 @@ namespace Indigo.Tests
 			Assert.Equal(new Float2(16, 32), renderer.MeasureString(single, single.Text));
 			Assert.Same(renderer, new Font(new ITextRenderer[] { new Unusable(), renderer }).GetUsableRenderer());
 			Assert.Null(new Font().GetUsableRenderer());
+
+			Root(With(Text("none"), Element.FontProperty, null));
+			Assert.DoesNotContain(12, Frames.Programs());
 		}
 
 		class Unusable : DefaultTextRenderer { public override bool CanUse { get { return false; } } }
@@ -359,20 +375,22 @@ namespace Indigo.Tests
 			var effect = new CountingEffect();
 			var plain = With(new Element(), Element.HeightProperty, 40f);
 			var withEffect = With(With(new Element(), Element.HeightProperty, 40f), Element.EffectProperty, effect);
-			var panel = new StackPanel();
+			var later = With(new Element(), Element.HeightProperty, 40f);
+			var panel = With(new StackPanel(), Element.ClippingModeProperty, ClippingMode.Never);
 			panel.Children.Add(plain);
 			panel.Children.Add(withEffect);
+			panel.Children.Add(later);
 			Root(panel);
 			Assert.DoesNotContain(54, Frames.Programs());
 			Assert.Equal(1, effect.Composits);
 			Frames.Run(panel);
 			Frames.Run(panel);
-			Assert.Contains(54, Frames.Programs());
+			Assert.Equal(2, Frames.Programs().Count(p => p == 54));
 			Assert.Equal(3, effect.Composits);
 
 			var never = With(plain, Element.ClippingModeProperty, ClippingMode.Never);
 			Frames.Run(panel);
-			Assert.DoesNotContain(54, Frames.Programs());
+			Assert.Equal(1, Frames.Programs().Count(p => p == 54));
 		}
 
 		class CountingEffect : Effect
@@ -392,6 +410,11 @@ namespace Indigo.Tests
 			var locked = FramebufferPool.LockedCount;
 			Frames.Run(layers);
 			Assert.Equal(locked, FramebufferPool.LockedCount);
+
+			var single = new LayerPanel();
+			single.Children.Add(new Element());
+			Root(single);
+			Assert.Equal(new[] { 57 }, Frames.Programs());
 		}
 	}
 }

@@ -41,8 +41,8 @@ namespace Uno.UI
 			base.OnClick();
 		}
 		
-		EventHandler Unchecked;
-		EventHandler Checked;
+		public event EventHandler Unchecked;
+		public event EventHandler Checked;
 
 		protected virtual void OnChecked()
 		{

@@ -32,7 +32,7 @@ namespace Uno.UI
 			base.OnPointerUp(args);
 		}
 
-		SceneEventHandler Click;
+		public event SceneEventHandler Click;
 		protected virtual void OnClick()
 		{
 			if (Click != null)

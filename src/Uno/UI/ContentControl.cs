@@ -123,7 +123,7 @@ namespace Uno.UI
 			ctrl.OnTextChanged();
 		}
 		
-		TextChangedHandler TextChanged;
+		public event TextChangedHandler TextChanged;
 		protected virtual void OnTextChanged()
 		{
 			if (TextChanged != null)
@@ -159,6 +159,7 @@ namespace Uno.UI
 			_newContent.Arrange(_newContent.Position + new Float2(Padding.X, Padding.Y), Math.Min(size, DesiredSize) - new Float2(Padding.X, Padding.Y) - new Float2(Padding.Z, Padding.W));
 			if (Content != null)
 			Content.Arrange(Content.Position + new Float2(Padding.X, Padding.Y), Math.Min(size, DesiredSize) - new Float2(Padding.X, Padding.Y) - new Float2(Padding.Z, Padding.W));
+			base.ArrangeOverride(size);
 			return DesiredSize;
 		}
 		
@@ -166,6 +167,7 @@ namespace Uno.UI
 		
 		protected internal override void OnUpdate()
 		{
+			base.OnUpdate();
 			if (_activeContentAnimation != null)
 			_activeContentAnimation.Update();
 			if (_newContent != null)

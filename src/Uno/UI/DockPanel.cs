@@ -23,7 +23,7 @@ namespace Uno.UI
 		/** Makes the last child docked element fill any remaining space inside the dock panel. */
 		[Designer.Group("Docking")]
 		[Designer.DesignerName("Last child fill")]
-		public bool LastChildFill { [Designer.Group("Docking")][Designer.DesignerName("Last child fill")] get { return lastChildFill; } }
+		public bool LastChildFill { [Designer.Group("Docking")][Designer.DesignerName("Last child fill")] get { return lastChildFill; } [Designer.Group("Docking")][Designer.DesignerName("Last child fill")] set { lastChildFill = value; InvalidateLayout(); } }
 
 		Float2 MeasureSubtree(int childIndex, Float2 availableSize, MeasureFlags flags, MeasureFlags fillFlags)
 		{

@@ -447,8 +447,10 @@ namespace Uno.UI
 				_visualDirty = false;
 				Context.PushRenderTarget(_visualCache.Object, true);
 				Context.Clear(new Float4(0, 0, 0, 0), 1);
+				bool prevCaching = IsCaching;
 				IsCaching = true;
 				OnDraw(new Float2(0));
+				IsCaching = prevCaching;
 				Context.PopRenderTarget();
 			}
 
@@ -958,13 +960,13 @@ namespace Uno.UI
 			Uno.Scenes.Input.FocusedObject = this;
 		}
 
-		SceneEventHandler LostFocus, GotFocus;
-		PointerDownHandler PointerDown;
-		PointerUpHandler PointerUp;
-		PointerMoveHandler PointerMove;
-		KeyDownHandler KeyDown;
-		KeyUpHandler KeyUp;
-		TextInputHandler TextInput;
+		public event SceneEventHandler LostFocus, GotFocus;
+		public event PointerDownHandler PointerDown;
+		public event PointerUpHandler PointerUp;
+		public event PointerMoveHandler PointerMove;
+		public event KeyDownHandler KeyDown;
+		public event KeyUpHandler KeyUp;
+		public event TextInputHandler TextInput;
 		#endregion Input
 
 		// helpers

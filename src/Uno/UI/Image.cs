@@ -81,7 +81,7 @@ namespace Uno.UI
 						availableSize.X = tsize.X;
 						break;
 					default:
-						availableSize.X = (tsize.X * availableSize.Y) / tsize.Y;
+						availableSize.X = tsize.Y == 0 ? 0 : (tsize.X * availableSize.Y) / tsize.Y;
 						switch(StretchDirection)
 						{
 							case StretchDirection.UpOnly:
@@ -103,7 +103,7 @@ namespace Uno.UI
 						availableSize.Y = tsize.Y;
 						break;
 					default:
-						availableSize.Y = (tsize.Y * availableSize.X) / tsize.X;
+						availableSize.Y = tsize.X == 0 ? 0 : (tsize.Y * availableSize.X) / tsize.X;
 						switch (StretchDirection)
 						{
 							case StretchDirection.UpOnly:

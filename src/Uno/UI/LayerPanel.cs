@@ -109,8 +109,11 @@ namespace Uno.UI
 			if (Children.Count > 0)
 			{
 				var c = Children[Children.Count - 1];
-				Blit(fb0.ColorBuffer);
-				_background = fb0.ColorBuffer;
+				if (Children.Count > 1)
+				{
+					Blit(fb0.ColorBuffer);
+					_background = fb0.ColorBuffer;
+				}
 				if (_backgroundChanged)
 				{
 					c.OnBackgroundChanged();

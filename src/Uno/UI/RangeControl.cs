@@ -47,9 +47,9 @@ namespace Uno.UI
 			}
 		}
 		
-		EventHandler ValueChanged;
-		EventHandler MaximumChanged;
-		EventHandler MinimumChanged;
+		public event EventHandler ValueChanged;
+		public event EventHandler MaximumChanged;
+		public event EventHandler MinimumChanged;
 		protected override void OnStylePropertyChanged(object property)
 		{
 			base.OnStylePropertyChanged(property);

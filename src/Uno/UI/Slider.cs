@@ -14,7 +14,7 @@ namespace Uno.UI
 		
 		void UpdateValue(Float2 pos)
 		{
-			Value = PositionToValue(pos);
+			Value = Math.Clamp(PositionToValue(pos), Minimum, Maximum);
 		}
 		
 		float PositionToValue(Float2 pos)

@@ -78,6 +78,7 @@ namespace Uno.UI
 
 		protected override void OnDraw(Float2 origin)
 		{
+			if (Font == null) return;
 			var renderer = GetFontOrThrow().GetUsableRenderer();
 			renderer.DrawTextBlock(this, origin);
 		}

@@ -114,7 +114,7 @@ namespace Uno.UI
 		protected void FindTextWindow(Float2 availableSize)
 		{
 			string txt = Text ?? "";
-			if (_textWindowCachedText == txt && _textWindowCachedWidth == ActualSize.X)
+			if (_textWindowCachedText == txt && _textWindowCachedWidth == availableSize.X)
 			return;
 			_textWindowCachedWidth = availableSize.X;
 			_textWindowCachedText = txt;
