@@ -23,8 +23,8 @@ namespace Lorsara.WowFactory
             _draw_b8d117e9.CullFace = Uno.Graphics.PolygonFace.Front;
             _draw_b8d117e9.Use();
             _draw_b8d117e9.Attrib(0, Visit_Mesh_b8d117e9_7_0_14.Batches[0].Positions.DataType, Visit_Mesh_b8d117e9_7_0_14.Batches[0].Positions.VertexBuffer, Visit_Mesh_b8d117e9_7_0_14.Batches[0].Positions.StrideInBytes, 0);
-            _draw_b8d117e9.Uniform(1, ((Uno.Scenes.Light)light).Range);
-            _draw_b8d117e9.Uniform(2, ((Uno.Scenes.Light)light).Entity.Transform.Absolute);
+            _draw_b8d117e9.Uniform(1, light.Range);
+            _draw_b8d117e9.Uniform(2, light.Entity.Transform.Absolute);
             _draw_b8d117e9.Uniform(3, Context.Camera.Frustum.ViewProjection);
             _draw_b8d117e9.Uniform(4, light.Color * light.Multiplier);
             _draw_b8d117e9.Uniform(5, base.NormalDepth.Near);

@@ -12,7 +12,6 @@ namespace Lorsara.WowFactory
         {
             Visit_Mesh_b572fb29_7_0_24 = new Uno.Scenes.Mesh(new Uno.Content.Models.ModelDrawable(Uno.Content.Models.MeshGenerator.CreateSphere(new Uno.Float3(0f), 1f, 32, 32), null));
 
-            ushort[] __export_Visit_indices_8f1c151d_6_1_32;
             _draw_b572fb29 = new Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLDrawCall((Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLProgram)Uno.Runtime.Implementation.Internal.BundleRegistry.Get(61));
             _draw_8f1c151d = new Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLDrawCall((Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLProgram)Uno.Runtime.Implementation.Internal.BundleRegistry.Get(62));
 
@@ -29,8 +28,7 @@ namespace Lorsara.WowFactory
                     new Uno.Float3(1f, 1f, 1f), new Uno.Float3(-1f, 1f, 1f)
                 })
                 , Uno.Graphics.BufferUsage.None);
-            __export_Visit_indices_8f1c151d_6_1_32 = __temp_Visit_indices_8f1c151d_6_1_32;
-            Visit_indices_8f1c151d_6_1_32 = __export_Visit_indices_8f1c151d_6_1_32;
+            Visit_indices_8f1c151d_6_1_32 = __temp_Visit_indices_8f1c151d_6_1_32;
         }
         public override void Visit(Uno.Scenes.PointLight light)
         {
@@ -39,7 +37,7 @@ namespace Lorsara.WowFactory
                 if(!(DrawShadows))
                     return;
             }
-            if(!( Sum(Uno.Math.Abs( ((Uno.Scenes.Light)light).Color)) * ((Uno.Scenes.Light)light).Multiplier >= 1e-05f))
+            if(!( Sum(Uno.Math.Abs(light.Color)) * light.Multiplier >= 1e-05f))
                 return;
             _draw_b572fb29.BlendEnabled = true;
             _draw_b572fb29.DepthTestEnabled = false;
@@ -47,15 +45,15 @@ namespace Lorsara.WowFactory
             _draw_b572fb29.CullFace = Uno.Graphics.PolygonFace.Front;
             _draw_b572fb29.Use();
             _draw_b572fb29.Attrib(0, Visit_Mesh_b572fb29_7_0_24.Batches[0].Positions.DataType, Visit_Mesh_b572fb29_7_0_24.Batches[0].Positions.VertexBuffer, Visit_Mesh_b572fb29_7_0_24.Batches[0].Positions.StrideInBytes, 0);
-            _draw_b572fb29.Uniform(1, ((Uno.Scenes.Light)light).Range);
-            _draw_b572fb29.Uniform(2, ((Uno.Scenes.Light)light).Entity.Transform.Absolute);
+            _draw_b572fb29.Uniform(1, light.Range);
+            _draw_b572fb29.Uniform(2, light.Entity.Transform.Absolute);
             _draw_b572fb29.Uniform(3, Context.Camera.Frustum.ViewProjection);
-            _draw_b572fb29.Uniform(4, ((Uno.Scenes.Light)light).Color);
-            _draw_b572fb29.Uniform(5, ((Uno.Scenes.Light)light).Multiplier);
+            _draw_b572fb29.Uniform(4, light.Color);
+            _draw_b572fb29.Uniform(5, light.Multiplier);
             _draw_b572fb29.Uniform(6, base.NormalDepth.Near);
             _draw_b572fb29.Uniform(7, base.NormalDepth.Far);
-            _draw_b572fb29.Uniform(8, ((Uno.Scenes.Light)light).Color * ((Uno.Scenes.Light)light).Multiplier);
-            _draw_b572fb29.Uniform(9, Uno.Vector.TransformCoordinate(new Uno.Float3(0f), Uno.Matrix.Mul(((Uno.Scenes.Light)light).Entity.Transform.Absolute, Context.Camera.Frustum.View)));
+            _draw_b572fb29.Uniform(8, light.Color * light.Multiplier);
+            _draw_b572fb29.Uniform(9, Uno.Vector.TransformCoordinate(new Uno.Float3(0f), Uno.Matrix.Mul(light.Entity.Transform.Absolute, Context.Camera.Frustum.View)));
             _draw_b572fb29.Sampler(10, base.DiffuseShininess.Texture, Uno.Graphics.SamplerState.NearestClamp);
             _draw_b572fb29.Sampler(11, NormalDepth.Texture, Uno.Graphics.SamplerState.NearestClamp);
             _draw_b572fb29.Draw(Visit_Mesh_b572fb29_7_0_24.Batches[0].IndexCount, Visit_Mesh_b572fb29_7_0_24.Batches[0].Indices.DataType, Visit_Mesh_b572fb29_7_0_24.Batches[0].Indices.IndexBuffer);
@@ -68,22 +66,22 @@ namespace Lorsara.WowFactory
         }
         public override void Visit(Uno.Scenes.SpotLight light)
         {
-            if(((Uno.Scenes.Light)light).CastShadow)
+            if(light.CastShadow)
                 return;
-            if(!( Sum(Uno.Math.Abs( ((Uno.Scenes.Light)light).Color)) * ((Uno.Scenes.Light)light).Multiplier >= 1e-05f))
+            if(!( Sum(Uno.Math.Abs(light.Color)) * light.Multiplier >= 1e-05f))
                 return;
             var cam = new Frustum(45f, 1f, 10f, 800f);
             var camEntity = new Entity();
             camEntity.Components.Add(new Transform());
             camEntity.Components.Add(cam);
-            cam.Entity.Transform.AbsolutePosition = ((Uno.Scenes.Light)light).Entity.FindTransform().AbsolutePosition;
-            cam.Entity.Transform.AbsoluteRotationQuaternion = ((Uno.Scenes.Light)light).Entity.FindTransform().AbsoluteRotationQuaternion;
+            cam.Entity.Transform.AbsolutePosition = light.Entity.FindTransform().AbsolutePosition;
+            cam.Entity.Transform.AbsoluteRotationQuaternion = light.Entity.FindTransform().AbsoluteRotationQuaternion;
             cam.UseContextAspect = false;
             cam.FovDegrees = light.Extent;
-            cam.ZFar = ((Uno.Scenes.Light)light).Range;
+            cam.ZFar = light.Range;
             cam.ZNear = 1f;
             cam.Aspect = 1f;
-            var lightToView = Uno.Matrix.Mul(((Uno.Scenes.Light)light).Entity.Transform.Absolute, Context.Camera.Frustum.View);
+            var lightToView = Uno.Matrix.Mul(light.Entity.Transform.Absolute, Context.Camera.Frustum.View);
             _draw_8f1c151d.BlendEnabled = true;
             _draw_8f1c151d.DepthTestEnabled = false;
             _draw_8f1c151d.LineWidth = 1f;
@@ -91,14 +89,14 @@ namespace Lorsara.WowFactory
             _draw_8f1c151d.Use();
             _draw_8f1c151d.Attrib(0, Uno.Graphics.VertexAttributeType.Float3, Visit_Corners_8f1c151d_6_3_3, 12, 0);
             _draw_8f1c151d.Uniform(1, cam.InverseProjection);
-            _draw_8f1c151d.Uniform(2, ((Uno.Scenes.Light)light).Entity.Transform.Absolute);
+            _draw_8f1c151d.Uniform(2, light.Entity.Transform.Absolute);
             _draw_8f1c151d.Uniform(3, Context.Camera.Frustum.ViewProjection);
-            _draw_8f1c151d.Uniform(4, ((Uno.Scenes.Light)light).Color);
-            _draw_8f1c151d.Uniform(5, ((Uno.Scenes.Light)light).Multiplier);
+            _draw_8f1c151d.Uniform(4, light.Color);
+            _draw_8f1c151d.Uniform(5, light.Multiplier);
             _draw_8f1c151d.Uniform(6, base.NormalDepth.Near);
             _draw_8f1c151d.Uniform(7, base.NormalDepth.Far);
-            _draw_8f1c151d.Uniform(8, ((Uno.Scenes.Light)light).Color * ((Uno.Scenes.Light)light).Multiplier);
-            _draw_8f1c151d.Uniform(9, ((Uno.Scenes.Light)light).Range);
+            _draw_8f1c151d.Uniform(8, light.Color * light.Multiplier);
+            _draw_8f1c151d.Uniform(9, light.Range);
             _draw_8f1c151d.Uniform(10, Context.Camera.Frustum.Entity.Transform.Absolute);
             _draw_8f1c151d.Uniform(11, cam.ViewProjection);
             _draw_8f1c151d.Uniform(12, Uno.Vector.TransformCoordinate(new Uno.Float3(0f), lightToView));

@@ -9,7 +9,6 @@ namespace Lorsara.WowFactory
     {
         void init_DrawCalls()
         {
-            ushort[] __export_Visit_indices_b94959f3_6_1_37;
             _draw_b94959f3 = new Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLDrawCall((Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLProgram)Uno.Runtime.Implementation.Internal.BundleRegistry.Get(60));
 
             ushort[] __temp_Visit_indices_b94959f3_6_1_37 = new ushort[36]
@@ -25,20 +24,19 @@ namespace Lorsara.WowFactory
                     new Uno.Float3(1f, 1f, 1f), new Uno.Float3(-1f, 1f, 1f)
                 })
                 , Uno.Graphics.BufferUsage.None);
-            __export_Visit_indices_b94959f3_6_1_37 = __temp_Visit_indices_b94959f3_6_1_37;
-            Visit_indices_b94959f3_6_1_37 = __export_Visit_indices_b94959f3_6_1_37;
+            Visit_indices_b94959f3_6_1_37 = __temp_Visit_indices_b94959f3_6_1_37;
         }
         public override void Visit(Uno.Scenes.SpotLight light)
         {
-            if(!( ((Uno.Scenes.Light)light).CastShadow))
+            if(!light.CastShadow)
                 return;
-            if(!( Sum(Uno.Math.Abs( ((Uno.Scenes.Light)light).Color)) * ((Uno.Scenes.Light)light).Multiplier >= 1e-05f))
+            if(!( Sum(Uno.Math.Abs(light.Color)) * light.Multiplier >= 1e-05f))
                 return;
-            _cam.Entity.Transform.AbsolutePosition = ((Uno.Scenes.Light)light).Entity.FindTransform().AbsolutePosition;
-            _cam.Entity.Transform.AbsoluteRotationQuaternion = ((Uno.Scenes.Light)light).Entity.FindTransform().AbsoluteRotationQuaternion;
+            _cam.Entity.Transform.AbsolutePosition = light.Entity.FindTransform().AbsolutePosition;
+            _cam.Entity.Transform.AbsoluteRotationQuaternion = light.Entity.FindTransform().AbsoluteRotationQuaternion;
             _cam.UseContextAspect = false;
             _cam.FovDegrees = light.Extent;
-            _cam.ZFar = ((Uno.Scenes.Light)light).Range;
+            _cam.ZFar = light.Range;
             _cam.ZNear = light.ShadowMapNearPlane;
             _cam.Aspect = 1f;
             
@@ -61,7 +59,7 @@ namespace Lorsara.WowFactory
             
             var nearCornersInLightViewSpace = lightFrustum.NearCorners;
             var farCornersInLightViewSpace  = lightFrustum.FarCorners;            
-            var lightToView = Uno.Matrix.Mul(((Uno.Scenes.Light)light).Entity.Transform.Absolute, Context.Camera.Frustum.View);            
+            var lightToView = Uno.Matrix.Mul(light.Entity.Transform.Absolute, Context.Camera.Frustum.View);            
 
             _draw_b94959f3.BlendEnabled = true;
             _draw_b94959f3.DepthTestEnabled = false;
@@ -70,20 +68,20 @@ namespace Lorsara.WowFactory
             _draw_b94959f3.Use();
             _draw_b94959f3.Attrib(0, Uno.Graphics.VertexAttributeType.Float3, Visit_Corners_b94959f3_6_3_3, 12, 0);
             _draw_b94959f3.Uniform(1, _cam.InverseProjection);
-            _draw_b94959f3.Uniform(2, ((Uno.Scenes.Light)light).Entity.Transform.Absolute);
+            _draw_b94959f3.Uniform(2, light.Entity.Transform.Absolute);
             _draw_b94959f3.Uniform(3, Context.Camera.Frustum.ViewProjection);
-            _draw_b94959f3.Uniform(4, ((Uno.Scenes.Light)light).Color);
-            _draw_b94959f3.Uniform(5, ((Uno.Scenes.Light)light).Multiplier);
+            _draw_b94959f3.Uniform(4, light.Color);
+            _draw_b94959f3.Uniform(5, light.Multiplier);
             _draw_b94959f3.Uniform(6, base.NormalDepth.Near);
             _draw_b94959f3.Uniform(7, base.NormalDepth.Far);
-            _draw_b94959f3.Uniform(8, ((Uno.Scenes.Light)light).Color * ((Uno.Scenes.Light)light).Multiplier);
+            _draw_b94959f3.Uniform(8, light.Color * light.Multiplier);
             _draw_b94959f3.Uniform(9, Context.Camera.Frustum.Entity.Transform.Absolute);
             _draw_b94959f3.Uniform(10, _cam.ViewProjection);
             _draw_b94959f3.Uniform(11, nearCornersInLightViewSpace);
             _draw_b94959f3.Uniform(12, farCornersInLightViewSpace);
             _draw_b94959f3.Uniform(13, _cam.View);
             _draw_b94959f3.Uniform(14, light.ShadowMapDepthBias);
-            _draw_b94959f3.Uniform(15, ((Uno.Scenes.Light)light).Range);
+            _draw_b94959f3.Uniform(15, light.Range);
             _draw_b94959f3.Uniform(16, Uno.Vector.TransformCoordinate(new Uno.Float3(0f), lightToView));
             _draw_b94959f3.Uniform(17, Uno.Vector.TransformNormal(new Uno.Float3(0f, 0f, -1f), lightToView));
             _draw_b94959f3.Sampler(18, base.DiffuseShininess.Texture, Uno.Graphics.SamplerState.NearestClamp);
