@@ -116,8 +116,8 @@ public partial class Scene1: Uno.Scenes.Scene
     }
     public static void _TypeInit()
     {
-        _uxModel0 = PreloadedResources.Add("Assets/Squid.fbx", (global::Uno.Content.Models.Model)global::Uno.Runtime.Implementation.Internal.BundleRegistry.Get((int)8));
-        _uxModel1 = PreloadedResources.Add("Assets/skybox.DAE", (global::Uno.Content.Models.Model)global::Uno.Runtime.Implementation.Internal.BundleRegistry.Get((int)7));
+        _uxModel0 = PreloadedResources.Add("Assets/Squid.fbx", (global::Uno.Content.Models.Model)global::Uno.Runtime.Implementation.Internal.BundleRegistry.Get(8));
+        _uxModel1 = PreloadedResources.Add("Assets/skybox.DAE", (global::Uno.Content.Models.Model)global::Uno.Runtime.Implementation.Internal.BundleRegistry.Get(7));
     }
 }
 }

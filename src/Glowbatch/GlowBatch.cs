@@ -117,24 +117,23 @@ namespace Glowbatch
 
         protected override void OnDraw()
         {
-            var glowBatch = this;
-            var rndI = new Random((int)glowBatch.RandSeed); int iRand = rndI.NextInt(0, 10); _draw_102d647e.LineWidth  = 1f;
+            var rndI = new Random((int)RandSeed); int iRand = rndI.NextInt(0, 10); _draw_102d647e.LineWidth  = 1f;
             _draw_102d647e
                 .Const( 0, iRand)
                 .Use()
                 .Attrib(1, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0)
                 .Attrib(2, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0)
                 .Attrib(3, SingleBatch.Normals.DataType, SingleBatch.Normals.VertexBuffer, SingleBatch.Normals.StrideInBytes, 0)
-                .Uniform( 4, glowBatch.CubeScale)
+                .Uniform( 4, CubeScale)
                 .Uniform( 5, (float)Application.Current.FrameTime)
-                .Uniform( 6, glowBatch.Amp)
-                .Uniform( 7, glowBatch.Freq)
-                .Uniform( 8, glowBatch.Const4)
-                .Uniform( 9, glowBatch.Const1)
-                .Uniform( 10, glowBatch.Const2)
-                .Uniform( 11, glowBatch.Const3)
-                .Uniform( 12, glowBatch.NoColor)
-                .Uniform( 13, glowBatch.GlowColor)
+                .Uniform( 6, Amp)
+                .Uniform( 7, Freq)
+                .Uniform( 8, Const4)
+                .Uniform( 9, Const1)
+                .Uniform( 10, Const2)
+                .Uniform( 11, Const3)
+                .Uniform( 12, NoColor)
+                .Uniform( 13, GlowColor)
                 .Uniform( 14, Context.Camera.Transform.AbsolutePosition)
                 .Uniform( 15, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
                 .Uniform( 16, Matrix.Transpose(Matrix.Invert(Float4x4.Identity)))
@@ -150,14 +149,12 @@ namespace Glowbatch
 
         public GlowBatch() 
         {
-            var GlowBatch = this;
             int maxVerts = 65535;
             ModelMesh mesh = MeshGenerator.CreateCube(new Float3(0.0f, 0.0f, 0.0f), 1f);
             cubeCount = maxVerts/mesh.VertexCount;
             int vertCount = cubeCount * mesh.VertexCount;
             int indexCount = cubeCount* mesh.IndexCount;
             SingleBatch = new Batch(vertCount, indexCount, true);
-            int indexCount1 = 0;
             var rng = new Random(10);
             int cube , index;
             var vertInd = 0;
@@ -168,14 +165,14 @@ namespace Glowbatch
                     SingleBatch.Normals.Write(new Float3(mesh.Normals.GetFloat4(index).X, mesh.Normals.GetFloat4(index).Y, mesh.Normals.GetFloat4(index).Z));
                     SingleBatch.TexCoord0s.Write(new Float2(mesh.TexCoords.GetFloat4(index).X, mesh.TexCoords.GetFloat4(index).Y));
                     
-                    SingleBatch.Attrib0Buffer.Write(new Float4((float)cube, (float)cube, (float)cube, (float)rng.NextInt(0, 10)));                    
+                    SingleBatch.Attrib0Buffer.Write(new Float4(cube, cube, cube, rng.NextInt(0, 10)));                    
                     SingleBatch.Attrib1Buffer.Write(new Float4(pos, 1f));
                 }
                 for(index = 0; index < mesh.IndexCount; ++index)
                     SingleBatch.Indices.Write((ushort)(mesh.Indices.GetInt(index) + vertInd));
                 vertInd += mesh.VertexCount;
             }
-            GlowBatch.init_DrawCalls();
+            init_DrawCalls();
         }
     }
 }

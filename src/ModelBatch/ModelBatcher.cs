@@ -359,7 +359,7 @@ namespace ModelBatch
 			int totalIndexCount = poleCount * mesh.IndexCount;
 			SingleBatch = new Batch(totalVertexCount, totalIndexCount, true);
 			int vertexIndex = 0;
-			for (int polea = 0; polea < poleCount; polea++)
+			for (int pole = 0; pole < poleCount; pole++)
 			{
 				// Read data from source mesh and write it to the batch:
 				for (int v = 0; v < mesh.VertexCount; v++)
@@ -370,7 +370,7 @@ namespace ModelBatch
 					SingleBatch.Normals.Write(new Float3(normal.X, normal.Y, normal.Z));
 					Float4 texCoord = mesh.TexCoords.GetFloat4(v);
 					SingleBatch.TexCoord0s.Write(new Float2(texCoord.X, texCoord.Y));
-					SingleBatch.Attrib0Buffer.Write(new Float4((float)polea, (float)polea, getCoord(polea)));
+					SingleBatch.Attrib0Buffer.Write(new Float4(pole, pole, getCoord(pole)));
 				}
 				for (int i = 0; i < mesh.IndexCount; i++)
 					SingleBatch.Indices.Write((ushort)(mesh.Indices.GetInt(i) + vertexIndex));

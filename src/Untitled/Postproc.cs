@@ -49,7 +49,7 @@ namespace Untitled
 		public float Index
 		{
 			[Uno.Designer.GroupAttribute("Image overlay")]
-			set { index = Uno.Math.Clamp(value, 0.0f, (float)(textures.Length - 1)); }
+			set { index = Uno.Math.Clamp(value, 0.0f, textures.Length - 1); }
 		}
 
 		float index = 0;
@@ -270,23 +270,22 @@ namespace Untitled
 
 		protected override void OnDraw()
 		{
-			var item = this;
-			if (item.postProc == 1.0f)
+			if (postProc == 1.0f)
 			{
 				var size = Context.Viewport.Size;
 				var framebuffer = FramebufferPool.Lock(size, Format.RGBA8888, true);
 				Context.PushRenderTarget(framebuffer, true);
-				Context.Clear(new Float4(item.ClearColor, 1.0f), 1.0f);
+				Context.Clear(new Float4(ClearColor, 1.0f), 1.0f);
 				base.OnDraw();
 				Context.PopRenderTarget();
 				_draw_d6efa62b.LineWidth = 1.0f;
 				_draw_d6efa62b.Use();
 				_draw_d6efa62b.Attrib(0, VertexAttributeType.Float2, OnDraw_VertexData_d6efa62b_2_5_3, 8, 0);
-				_draw_d6efa62b.Uniform(1, item.SinFreq);
-				_draw_d6efa62b.Uniform(2, item.SinNoise);
-				_draw_d6efa62b.Uniform(3, item.SinAmp);
-				_draw_d6efa62b.Uniform(4, Math.Pow(item.SinFreq, 3.0f));
-				_draw_d6efa62b.Uniform(5, item.SinRoll * (float)Uno.Application.Current.FrameTime);
+				_draw_d6efa62b.Uniform(1, SinFreq);
+				_draw_d6efa62b.Uniform(2, SinNoise);
+				_draw_d6efa62b.Uniform(3, SinAmp);
+				_draw_d6efa62b.Uniform(4, Math.Pow(SinFreq, 3.0f));
+				_draw_d6efa62b.Uniform(5, SinRoll * (float)Uno.Application.Current.FrameTime);
 				_draw_d6efa62b.Sampler(6, framebuffer.ColorBuffer, Uno.Graphics.SamplerState.NearestClamp);
 				_draw_d6efa62b.Sampler(7, (Texture2D)Uno.Runtime.Implementation.Internal.BundleRegistry.Get(11));
 				_draw_d6efa62b.Draw(6, IndexType.UShort, OnDraw_VertexData_d6efa62b_2_5_2);
@@ -294,7 +293,7 @@ namespace Untitled
 			}
 			else
 				base.OnDraw();
-			if (!(item.Alpha <= 0.01))
+			if (!(Alpha <= 0.01))
 			{
 				_draw_d6efa60c.BlendEnabled = true;
 				_draw_d6efa60c.BlendSrcRgb = BlendOperand.One;
@@ -305,11 +304,11 @@ namespace Untitled
 				_draw_d6efa60c.LineWidth = 1.0f;
 				_draw_d6efa60c.Use();
 				_draw_d6efa60c.Attrib(0, VertexAttributeType.Float2, OnDraw_VertexData_d6efa60c_2_5_3, 8, 0);
-				_draw_d6efa60c.Uniform(1, item.Alpha - Math.Abs(Math.Sin((float)Uno.Application.Current.FrameTime * 35.3f) * Math.Cos((float)Uno.Application.Current.FrameTime * 24.3f) * item.Flicker));
+				_draw_d6efa60c.Uniform(1, Alpha - Math.Abs(Math.Sin((float)Uno.Application.Current.FrameTime * 35.3f) * Math.Cos((float)Uno.Application.Current.FrameTime * 24.3f) * Flicker));
 				_draw_d6efa60c.Sampler(2, textures[(int)index]);
 				_draw_d6efa60c.Draw(6, IndexType.UShort, OnDraw_VertexData_d6efa60c_2_5_2);
 			}
-			if (!(item.OverlayColor.W <= 0.0f))
+			if (!(OverlayColor.W <= 0.0f))
 			{
 				var time = (float)Uno.Application.Current.FrameTime;
 				_draw_d6efa66d.BlendEnabled = true;
@@ -319,7 +318,7 @@ namespace Untitled
 				_draw_d6efa66d.LineWidth = 1.0f;
 				_draw_d6efa66d.Use();
 				_draw_d6efa66d.Attrib(0, VertexAttributeType.Float2, OnDraw_VertexData_d6efa66d_2_5_3, 8, 0);
-				_draw_d6efa66d.Uniform(1, new Float4(new Float3(item.OverlayColor.X, item.OverlayColor.Y, item.OverlayColor.Z), item.OverlayColor.W - Math.Abs(Math.Sin(time * 35.3f) * Math.Cos(time * 24.3f) * item.OverlayFlicker)));
+				_draw_d6efa66d.Uniform(1, new Float4(new Float3(OverlayColor.X, OverlayColor.Y, OverlayColor.Z), OverlayColor.W - Math.Abs(Math.Sin(time * 35.3f) * Math.Cos(time * 24.3f) * OverlayFlicker)));
 				_draw_d6efa66d.Draw(6, IndexType.UShort, OnDraw_VertexData_d6efa66d_2_5_2);
 			}
 			_draw_d6efa64e.BlendEnabled = true;
@@ -329,7 +328,7 @@ namespace Untitled
 			_draw_d6efa64e.LineWidth = 1.0f;
 			_draw_d6efa64e.Use();
 			_draw_d6efa64e.Attrib(0, VertexAttributeType.Float2, OnDraw_VertexData_d6efa64e_2_5_3, 8, 0);
-			_draw_d6efa64e.Uniform(1, item.ScanAlpha);
+			_draw_d6efa64e.Uniform(1, ScanAlpha);
 			_draw_d6efa64e.Sampler(2, scanlines, Uno.Graphics.SamplerState.NearestClamp);
 			_draw_d6efa64e.Draw(6, IndexType.UShort, OnDraw_VertexData_d6efa64e_2_5_2);
 			_draw_d6efa6af.BlendEnabled = true;

@@ -128,21 +128,20 @@ namespace Untitled
 
         protected override void OnDraw()
         {
-            var tunnelBatch = this; float _cubeSegments0 = (float)cubeCount / tunnelBatch.cubeLength;
             if (Context.Pass as DiffuseShininessPass != null) {
                 _draw_490eff2f.LineWidth  = 1f;
                 _draw_490eff2f
                     .Use()
                     .Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0)
                     .Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0)
-                    .Uniform( 2, tunnelBatch.CubeScale)
+                    .Uniform( 2, CubeScale)
                     .Uniform( 3, (float)Application.Current.FrameTime)
-                    .Uniform( 4, tunnelBatch.Amp)
-                    .Uniform( 5, tunnelBatch.Freq)
-                    .Uniform( 6, tunnelBatch.Const4)
-                    .Uniform( 7, tunnelBatch.Const1)
-                    .Uniform( 8, tunnelBatch.Const2)
-                    .Uniform( 9, tunnelBatch.Const3)
+                    .Uniform( 4, Amp)
+                    .Uniform( 5, Freq)
+                    .Uniform( 6, Const4)
+                    .Uniform( 7, Const1)
+                    .Uniform( 8, Const2)
+                    .Uniform( 9, Const3)
                     .Uniform( 10, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
                     .Uniform( 11, OnDraw_PixelColor_490eff2f_9_5_9)
                     .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as NormalDepthPass != null) {
@@ -152,14 +151,14 @@ namespace Untitled
                     .Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0)
                     .Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0)
                     .Attrib(2, SingleBatch.Normals.DataType, SingleBatch.Normals.VertexBuffer, SingleBatch.Normals.StrideInBytes, 0)
-                    .Uniform( 3, tunnelBatch.CubeScale)
+                    .Uniform( 3, CubeScale)
                     .Uniform( 4, (float)Application.Current.FrameTime)
-                    .Uniform( 5, tunnelBatch.Amp)
-                    .Uniform( 6, tunnelBatch.Freq)
-                    .Uniform( 7, tunnelBatch.Const4)
-                    .Uniform( 8, tunnelBatch.Const1)
-                    .Uniform( 9, tunnelBatch.Const2)
-                    .Uniform( 10, tunnelBatch.Const3)
+                    .Uniform( 5, Amp)
+                    .Uniform( 6, Freq)
+                    .Uniform( 7, Const4)
+                    .Uniform( 8, Const1)
+                    .Uniform( 9, Const2)
+                    .Uniform( 10, Const3)
                     .Uniform( 11, new Float3x3(new Float3(Context.Camera.Frustum.View.Row0.X, Context.Camera.Frustum.View.Row0.Y, Context.Camera.Frustum.View.Row0.Z), new Float3(Context.Camera.Frustum.View.Row1.X, Context.Camera.Frustum.View.Row1.Y, Context.Camera.Frustum.View.Row1.Z), new Float3(Context.Camera.Frustum.View.Row2.X, Context.Camera.Frustum.View.Row2.Y, Context.Camera.Frustum.View.Row2.Z)))
                     .Uniform( 12, Context.Camera.Frustum.ZNear)
                     .Uniform( 13, (Context.Camera.Frustum.ZFar - Context.Camera.Frustum.ZNear))
@@ -172,14 +171,14 @@ namespace Untitled
                     .Use()
                     .Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0)
                     .Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0)
-                    .Uniform( 2, tunnelBatch.CubeScale)
+                    .Uniform( 2, CubeScale)
                     .Uniform( 3, (float)Application.Current.FrameTime)
-                    .Uniform( 4, tunnelBatch.Amp)
-                    .Uniform( 5, tunnelBatch.Freq)
-                    .Uniform( 6, tunnelBatch.Const4)
-                    .Uniform( 7, tunnelBatch.Const1)
-                    .Uniform( 8, tunnelBatch.Const2)
-                    .Uniform( 9, tunnelBatch.Const3)
+                    .Uniform( 4, Amp)
+                    .Uniform( 5, Freq)
+                    .Uniform( 6, Const4)
+                    .Uniform( 7, Const1)
+                    .Uniform( 8, Const2)
+                    .Uniform( 9, Const3)
                     .Uniform( 10, Context.Camera.Frustum.ZNear)
                     .Uniform( 11, (Context.Camera.Frustum.ZFar - Context.Camera.Frustum.ZNear))
                     .Uniform( 12, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
@@ -194,14 +193,14 @@ namespace Untitled
                     .Use()
                     .Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0)
                     .Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0)
-                    .Uniform( 2, tunnelBatch.CubeScale)
+                    .Uniform( 2, CubeScale)
                     .Uniform( 3, (float)Application.Current.FrameTime)
-                    .Uniform( 4, tunnelBatch.Amp)
-                    .Uniform( 5, tunnelBatch.Freq)
-                    .Uniform( 6, tunnelBatch.Const4)
-                    .Uniform( 7, tunnelBatch.Const1)
-                    .Uniform( 8, tunnelBatch.Const2)
-                    .Uniform( 9, tunnelBatch.Const3)
+                    .Uniform( 4, Amp)
+                    .Uniform( 5, Freq)
+                    .Uniform( 6, Const4)
+                    .Uniform( 7, Const1)
+                    .Uniform( 8, Const2)
+                    .Uniform( 9, Const3)
                     .Uniform( 10, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
                     .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); } else { if (Context.Pass as DefaultPass != null) {
                 _draw_6ab6df43.LineWidth  = 1f;
@@ -209,14 +208,14 @@ namespace Untitled
                     .Use()
                     .Attrib(0, SingleBatch.Positions.DataType, SingleBatch.Positions.VertexBuffer, SingleBatch.Positions.StrideInBytes, 0)
                     .Attrib(1, SingleBatch.Attrib0Buffer.DataType, SingleBatch.Attrib0Buffer.VertexBuffer, SingleBatch.Attrib0Buffer.StrideInBytes, 0)
-                    .Uniform( 2, tunnelBatch.CubeScale)
+                    .Uniform( 2, CubeScale)
                     .Uniform( 3, (float)Application.Current.FrameTime)
-                    .Uniform( 4, tunnelBatch.Amp)
-                    .Uniform( 5, tunnelBatch.Freq)
-                    .Uniform( 6, tunnelBatch.Const4)
-                    .Uniform( 7, tunnelBatch.Const1)
-                    .Uniform( 8, tunnelBatch.Const2)
-                    .Uniform( 9, tunnelBatch.Const3)
+                    .Uniform( 4, Amp)
+                    .Uniform( 5, Freq)
+                    .Uniform( 6, Const4)
+                    .Uniform( 7, Const1)
+                    .Uniform( 8, Const2)
+                    .Uniform( 9, Const3)
                     .Uniform( 10, Matrix.Mul(Float4x4.Identity, Context.Camera.Frustum.ViewProjection))
                     .Draw(SingleBatch.IndexCount, SingleBatch.Indices.DataType, SingleBatch.Indices.IndexBuffer); }}}}}} }
 
@@ -239,14 +238,12 @@ namespace Untitled
 
         public TunnelBatch() 
         {
-            var TunnelBatch = this;
             int maxVerts = 65535;
             ModelMesh mesh = MeshGenerator.CreateCube(new Float3(0.0f, 0.0f, 0.0f), 1f);
             cubeCount = maxVerts/mesh.VertexCount;
             int vertCount = cubeCount * mesh.VertexCount;
             int indexCount = cubeCount* mesh.IndexCount;
             SingleBatch = new Batch(vertCount, indexCount, true);
-            int indexCount1 = 0;
             var rng = new Random(10);
             int cube , index;
             var vertInd = 0;
@@ -256,13 +253,13 @@ namespace Untitled
                     SingleBatch.Normals.Write(new Float3(mesh.Normals.GetFloat4(index).X, mesh.Normals.GetFloat4(index).Y, mesh.Normals.GetFloat4(index).Z));
                     SingleBatch.TexCoord0s.Write(new Float2(mesh.TexCoords.GetFloat4(index).X, mesh.TexCoords.GetFloat4(index).Y));
                     
-                    SingleBatch.Attrib0Buffer.Write(new Float4((float)cube, (float)cube, (float)cube, (float)rng.NextFloat()));;
+                    SingleBatch.Attrib0Buffer.Write(new Float4(cube, cube, cube, rng.NextFloat()));
                 }
                 for(index = 0; index < mesh.IndexCount; ++index)
                     SingleBatch.Indices.Write((ushort)(mesh.Indices.GetInt(index) + vertInd));
                 vertInd += mesh.VertexCount;
             }
-            TunnelBatch.init_DrawCalls();
+            init_DrawCalls();
         }
     }
 }
