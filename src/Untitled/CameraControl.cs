@@ -15,7 +15,7 @@ namespace Untitled
 
         public List<Entity> Cameras { get { return _cameras; } }
 
-        private Transform t;
+        private Transform _lookAtTarget;
 
         float _GameTime;
 
@@ -129,13 +129,13 @@ namespace Untitled
 
                     if (Target == null)
                     {
-                        t.Position = new Float3(0);
+                        _lookAtTarget.Position = new Float3(0);
                     }
                     else {
-                        t.Position = Target.Transform.Position;
+                        _lookAtTarget.Position = Target.Transform.Position;
                     }
                     cam.Transform.Position = new Float3(Uno.Math.Sin(GameTime * Speed) * Radius, Uno.Math.Cos(GameTime * Speed) * Radius, Height);
-                    cam.Transform.LookAt(t, new Float3(0, 0, 1));
+                    cam.Transform.LookAt(_lookAtTarget, new Float3(0, 0, 1));
 
                 }
 
@@ -154,7 +154,7 @@ namespace Untitled
         public CameraControl()
         {
             _cameras = new List<Entity>();
-            t = new Transform();
+            _lookAtTarget = new Transform();
         }
     }
 }

@@ -21,8 +21,6 @@ namespace Untitled
 
                 if (i != -1)
                     Refresh(i);
-                else
-                    return;
 
             }
         }

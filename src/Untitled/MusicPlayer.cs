@@ -27,7 +27,7 @@ namespace Untitled
 
       void AnimationStarted()
       {
-          _chan.Positon = _animation.CurrentTime;
+          _chan.Position = _animation.CurrentTime;
           _chan.Play();
       }
 

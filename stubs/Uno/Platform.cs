@@ -105,7 +105,7 @@ namespace Experimental.Audio
 {
 	public class Channel
 	{
-		public double Positon { get; set; }
+		public double Position { get; set; }
 		public bool IsPlaying { get; private set; }
 		public bool IsLooping { get; internal set; }
 		public void Play() { IsPlaying = true; }

@@ -47,11 +47,11 @@ namespace Indigo.Tests
 			var channel = Frames.Get<Channel>(scene.MusicPlayer1, "_chan");
 			Assert.True(channel.IsLooping);
 			Assert.False(channel.IsPlaying);
-			channel.Positon = 12;
+			channel.Position = 12;
 
 			Frames.Run(scene);
 			Assert.True(channel.IsPlaying);
-			Assert.Equal(0.0, channel.Positon);
+			Assert.Equal(0.0, channel.Position);
 			for (int i = 0; i < 10 && !window.IsClosed; i++) Frames.Run(scene);
 
 			Assert.True(window.IsClosed);
