@@ -63,11 +63,8 @@ namespace Uno.UI
 
 			Float2 pos = new Float2(0);
 
-			int lines = 0;
-
 			int ws = 0;
 			int seg = 0;
-			int segmentStart = 0;
 			int whitespaceStart = 0;
 			bool hasSegment = false;
 
@@ -99,7 +96,6 @@ namespace Uno.UI
 								result.Add(str.Substring(ws, i - ws));
 
 								pos.Y += font.Ascent + font.Descent;
-								lines++;
 								if (pos.Y >= size.Y) return;
 								pos.X = 0;
 								ws = i + 1;
@@ -126,7 +122,7 @@ namespace Uno.UI
 
 					pos.X += (info.Advance + k);
 				}
-				else pos.X += (float)font.Advances[' '];
+				else pos.X += font.Advances[' '];
 
 				if (pos.X <= size.X)
 				{
@@ -141,7 +137,6 @@ namespace Uno.UI
 
 						
 						pos.Y += font.Ascent + font.Descent;
-						lines++;
 						if (pos.Y >= size.Y) return;
 						pos.X = 0;
 						ws = seg;
@@ -151,7 +146,6 @@ namespace Uno.UI
 					{
 						result.Add(str.Substring(ws, i - ws));
 						pos.Y += font.Ascent + font.Descent;
-						lines++;
 						if (pos.Y >= size.Y) return;
 						pos.X = 0;
 						ws = i;
@@ -163,8 +157,7 @@ namespace Uno.UI
 
 			if (ws < str.Length)
 			{
-				string r = str.Substring(ws, str.Length - ws);
-				result.Add(r);
+				result.Add(str.Substring(ws, str.Length - ws));
 			}
 		}
 
@@ -233,7 +226,7 @@ namespace Uno.UI
 			BitmapFont result;
 			if (!_bitmapFonts.TryGetValue(key, out result))
 			{
-				result = FontFaceHelpers.RenderSpriteFont(FontFace, (float)scaling, "!\"#$%&'()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZÆØÅ[\\]^_`abcdefghijklmnopqrstuvwxyzæøå¨{|}~");
+				result = FontFaceHelpers.RenderSpriteFont(FontFace, scaling, "!\"#$%&'()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZÆØÅ[\\]^_`abcdefghijklmnopqrstuvwxyzæøå¨{|}~");
 				_bitmapFonts.Add(key, result);
 			}
 

@@ -30,8 +30,7 @@ namespace Uno.UI
 		{
 			[Hide] get
 			{
-				float localZoom = GetValue(LocalZoomProperty);
-				return localZoom * (ParentElement == null ? 1 : 1);
+				return GetValue(LocalZoomProperty);
 			}
 		}
 
@@ -470,10 +469,10 @@ namespace Uno.UI
 			Context.Flush();
 
 			// Draw is not caching, force caching disabled
-			bool _prevCaching = IsCaching;
+			bool prevCaching = IsCaching;
 			IsCaching = false;
 			this.Draw(new Float2(0));
-			IsCaching = _prevCaching;
+			IsCaching = prevCaching;
 		}
 		public void Draw(Float2 origin)
 		{
@@ -620,12 +619,10 @@ namespace Uno.UI
 			}
 
 			//  padding
-			var padding1 = Padding;
-			Float2 pad1 = new Float2(padding1.X, padding1.Y);
-			var padding2 = Padding;
-			Float2 pad2 = pad1 + new Float2(padding2.Z, padding2.W);
+			var padding = Padding;
+			Float2 paddingSize = new Float2(padding.X, padding.Y) + new Float2(padding.Z, padding.W);
 
-			Float2 desired = MeasureOverride(availableSize - pad2, flags) + pad2;
+			Float2 desired = MeasureOverride(availableSize - paddingSize, flags) + paddingSize;
 
 			if (HasValue(WidthProperty)) desired.X = Width;
 			if (HasValue(HeightProperty)) desired.Y = Height;

@@ -32,16 +32,16 @@ namespace Uno.UI
 			{
 				var c = Children[i];
 				c.Measure(availableSize, childFlags);
-				var dapos = c.DesiredSizeWithMargin;
+				var childSize = c.DesiredSizeWithMargin;
 				if (orientation == UI.Orientation.Horizontal)
 				{
-					measuredsize.X += dapos.X;
-					measuredsize.Y = Math.Max(measuredsize.Y, dapos.Y);
+					measuredsize.X += childSize.X;
+					measuredsize.Y = Math.Max(measuredsize.Y, childSize.Y);
 				}
 				else
 				{
-					measuredsize.X = Math.Max(measuredsize.X, dapos.X);
-					measuredsize.Y += dapos.Y;
+					measuredsize.X = Math.Max(measuredsize.X, childSize.X);
+					measuredsize.Y += childSize.Y;
 				}
 			}
 			return measuredsize;
@@ -76,8 +76,6 @@ namespace Uno.UI
 				var c = Children[i];
 				
                 if (!(c.ActualPosition.Y + c.ActualSize.Y + origin.Y < 0) &&
-	                !(c.ActualPosition.Y + c.ActualSize.Y + origin.Y < 0) &&
-	                !(c.ActualPosition.Y + origin.Y > Context.Viewport.Size.Y / Context.ResolutionMultiplier) &&
 	                !(c.ActualPosition.Y + origin.Y > Context.Viewport.Size.Y / Context.ResolutionMultiplier))
 				{
 					c.Draw(origin);
@@ -102,18 +100,18 @@ namespace Uno.UI
 				for (int i = 0; i < Children.Count; ++i)
 				{
 					var c = Children[i];
-					var dapos = c.DesiredSizeWithMargin;
+					var childSize = c.DesiredSizeWithMargin;
 					if (orientation == UI.Orientation.Horizontal)
 					{
-						c.Arrange(new Float2(pos.X, 0)+offset, new Float2(dapos.X, availableSize.Y));
-						pos.X += dapos.X;
-						pos.Y = Math.Max(pos.Y, dapos.Y);
+						c.Arrange(new Float2(pos.X, 0)+offset, new Float2(childSize.X, availableSize.Y));
+						pos.X += childSize.X;
+						pos.Y = Math.Max(pos.Y, childSize.Y);
 					}
 					else
 					{
-						c.Arrange(new Float2(0, pos.Y)+offset, new Float2(availableSize.X, dapos.Y));
-						pos.Y += dapos.Y;
-						pos.X = Math.Max(pos.X, dapos.X);
+						c.Arrange(new Float2(0, pos.Y)+offset, new Float2(availableSize.X, childSize.Y));
+						pos.Y += childSize.Y;
+						pos.X = Math.Max(pos.X, childSize.X);
 					}
 				}
 			}
