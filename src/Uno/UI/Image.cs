@@ -65,52 +65,52 @@ namespace Uno.UI
 
 		protected override Float2 MeasureOverride(Float2 availableSize, MeasureFlags flags)
 		{
-			var tsize = Texture == null ? new Float2(0) : Texture.Size;
-			bool horuse = (flags & MeasureFlags.UseMinimumHorizontal) == MeasureFlags.UseMinimumHorizontal;
-			bool veruse = (flags & MeasureFlags.UseMinimumVertical) == MeasureFlags.UseMinimumVertical;
+			var textureSize = Texture == null ? new Float2(0) : Texture.Size;
+			bool useMinimumHorizontal = (flags & MeasureFlags.UseMinimumHorizontal) == MeasureFlags.UseMinimumHorizontal;
+			bool useMinimumVertical = (flags & MeasureFlags.UseMinimumVertical) == MeasureFlags.UseMinimumVertical;
 
-			if (horuse && veruse)
-				availableSize = tsize;
+			if (useMinimumHorizontal && useMinimumVertical)
+				availableSize = textureSize;
 			else
-				if (horuse)
+				if (useMinimumHorizontal)
 			{
 				switch(StretchMode)
 				{
 					case StretchMode.None:
 					case StretchMode.Scale9:
-						availableSize.X = tsize.X;
+						availableSize.X = textureSize.X;
 						break;
 					default:
-						availableSize.X = tsize.Y == 0 ? 0 : (tsize.X * availableSize.Y) / tsize.Y;
+						availableSize.X = textureSize.Y == 0 ? 0 : (textureSize.X * availableSize.Y) / textureSize.Y;
 						switch(StretchDirection)
 						{
 							case StretchDirection.UpOnly:
-								availableSize.X = Math.Max(availableSize.X, tsize.X);
+								availableSize.X = Math.Max(availableSize.X, textureSize.X);
 								break;
 							case StretchDirection.DownOnly:
-								availableSize.X = Math.Min(availableSize.X, tsize.X);
+								availableSize.X = Math.Min(availableSize.X, textureSize.X);
 								break;
 						}
 						break;
 				}
 			}
-			else if (veruse)
+			else if (useMinimumVertical)
 			{
 				switch (StretchMode)
 				{
 					case StretchMode.None:
 					case StretchMode.Scale9:
-						availableSize.Y = tsize.Y;
+						availableSize.Y = textureSize.Y;
 						break;
 					default:
-						availableSize.Y = tsize.X == 0 ? 0 : (tsize.Y * availableSize.X) / tsize.X;
+						availableSize.Y = textureSize.X == 0 ? 0 : (textureSize.Y * availableSize.X) / textureSize.X;
 						switch (StretchDirection)
 						{
 							case StretchDirection.UpOnly:
-								availableSize.Y = Math.Max(availableSize.Y, tsize.Y);
+								availableSize.Y = Math.Max(availableSize.Y, textureSize.Y);
 								break;
 							case StretchDirection.DownOnly:
-								availableSize.Y = Math.Min(availableSize.Y, tsize.Y);
+								availableSize.Y = Math.Min(availableSize.Y, textureSize.Y);
 								break;
 						}
 						break;

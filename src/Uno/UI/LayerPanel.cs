@@ -77,7 +77,7 @@ namespace Uno.UI
 			for (int i = 0; i < Children.Count - 1; ++i)
 			{
 				var c = Children[i];
-				var ischg = c.IsVisualInvalid || c.IsLayoutInvalid;
+				var changed = c.IsVisualInvalid || c.IsLayoutInvalid;
 
 				if (i > 0)
 				{
@@ -89,7 +89,7 @@ namespace Uno.UI
 
 				Context.PushRenderTarget(fb0, true);
 				Context.Clear(new Float4(0f, 0f, 0f, 1f), 1f);
-				var pic = Element.IsCaching;
+				var prevCaching = Element.IsCaching;
 				Element.IsCaching = true;
 
 				if (_backgroundChanged)
@@ -98,10 +98,10 @@ namespace Uno.UI
 					c.OnBackgroundChanged();
 				}
 				c.Draw(origin);
-				Element.IsCaching = pic;
+				Element.IsCaching = prevCaching;
 				Context.PopRenderTarget();
 
-				if (ischg)
+				if (changed)
 					_backgroundChanged = true;
 			}
 

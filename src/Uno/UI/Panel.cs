@@ -62,16 +62,16 @@ namespace Uno.UI
 
 		protected override Float2 MeasureOverride(Float2 availableSize, MeasureFlags flags) 
 		{
-			var horzPass = MeasureFlags.Fill;
+			var childFlags = MeasureFlags.Fill;
 			var result = base.MeasureOverride(availableSize, flags);
 			if (!HasValue(WidthProperty))
-				horzPass |= flags & MeasureFlags.UseMinimumHorizontal;
+				childFlags |= flags & MeasureFlags.UseMinimumHorizontal;
 
 			if (!HasValue(HeightProperty))
-				horzPass |= flags & MeasureFlags.UseMinimumVertical;
+				childFlags |= flags & MeasureFlags.UseMinimumVertical;
 
 			for (int i = 0; i < Children.Count; i++)
-				Children[i].Measure(availableSize, horzPass);
+				Children[i].Measure(availableSize, childFlags);
 
 			return result;
 		}
@@ -109,9 +109,9 @@ namespace Uno.UI
 			if (IsHitable) base.OnHitTest(args);
 		}
 
-		public override bool HitTest(Float2 c)
+		public override bool HitTest(Float2 point)
 		{
-			if (IsHitable) return base.HitTest(c);
+			if (IsHitable) return base.HitTest(point);
 			return false;
 		}
 

@@ -56,13 +56,13 @@ namespace Uno.UI
 		
 		protected override Float2 MeasureOverride(Float2 availableSize, MeasureFlags flags)
 		{
-			var contentIterate = MeasureFlags.Fill;
-			if ((AllowedScrollDirections & ScrollDirections.Horizontal) == ScrollDirections.Horizontal) contentIterate |= MeasureFlags.UseMinimumHorizontal;
-			if ((AllowedScrollDirections & ScrollDirections.Vertical) == ScrollDirections.Vertical) contentIterate |= MeasureFlags.UseMinimumVertical;
+			var contentFlags = MeasureFlags.Fill;
+			if ((AllowedScrollDirections & ScrollDirections.Horizontal) == ScrollDirections.Horizontal) contentFlags |= MeasureFlags.UseMinimumHorizontal;
+			if ((AllowedScrollDirections & ScrollDirections.Vertical) == ScrollDirections.Vertical) contentFlags |= MeasureFlags.UseMinimumVertical;
 			var desiredSize = new Float2(0);
 			if (Content != null)
 			{
-				Content.Measure(availableSize, contentIterate);
+				Content.Measure(availableSize, contentFlags);
 				desiredSize = Content.DesiredSizeWithMargin;
 			}
 			
@@ -124,7 +124,7 @@ namespace Uno.UI
 		{
 			if (down == -1)
 			{
-				p = args.PointCoord;
+				pointerPosition = args.PointCoord;
 				down = args.PointIndex;
 				args.CapturePointer();
 				velocity = new Float2(0);
@@ -136,8 +136,8 @@ namespace Uno.UI
 		{
 			if (down == args.PointIndex)
 			{
-				var mov = args.PointCoord - p;
-				p = args.PointCoord;
+				var mov = args.PointCoord - pointerPosition;
+				pointerPosition = args.PointCoord;
 				velocity = velocity * 0.4f + (-mov * 32f / AbsoluteZoom) * 0.5f;
 				mov = mov / AbsoluteZoom;
 				
@@ -173,7 +173,7 @@ namespace Uno.UI
 
 		int down = -1;
 		
-		Float2 p;
+		Float2 pointerPosition;
 
 		public override void OnDraw(Float2 origin)
 		{

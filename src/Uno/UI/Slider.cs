@@ -34,11 +34,11 @@ namespace Uno.UI
 			return (val - min) / (max - min) * (newMax - newMin) + newMin;
 		}
 
-		protected override void OnPointerDown(PointerDownArgs c)
+		protected override void OnPointerDown(PointerDownArgs args)
 		{
-			c.CapturePointer();
+			args.CapturePointer();
 			var circleRad = ActualSize.Y / 2f;
-			var thumbPos = FromAbsolute(c.PointCoord);
+			var thumbPos = FromAbsolute(args.PointCoord);
 			toCircle = ValueToPosition(Value) - thumbPos;
 			
 			if(Vector.Length(toCircle) > circleRad) {
@@ -46,28 +46,28 @@ namespace Uno.UI
 				UpdateValue(thumbPos);
 			}
 			
-			base.OnPointerDown(c);
+			base.OnPointerDown(args);
 		}
-		protected override void OnPointerMove(PointerMoveArgs c)
+		protected override void OnPointerMove(PointerMoveArgs args)
 		{
-			if (c.IsPointerCaptured)
+			if (args.IsPointerCaptured)
 			{
-				UpdateValue(FromAbsolute(c.PointCoord) + toCircle);
-				c.IsHandled = true;
+				UpdateValue(FromAbsolute(args.PointCoord) + toCircle);
+				args.IsHandled = true;
 			}
 			
-			base.OnPointerMove(c);
+			base.OnPointerMove(args);
 		}
 
-		protected override void OnPointerUp(PointerUpArgs c)
+		protected override void OnPointerUp(PointerUpArgs args)
 		{
-			if (c.IsPointerCaptured)
+			if (args.IsPointerCaptured)
 			{
-				UpdateValue(FromAbsolute(c.PointCoord) + toCircle);
-				c.ReleasePointer();
+				UpdateValue(FromAbsolute(args.PointCoord) + toCircle);
+				args.ReleasePointer();
 			}
 
-			base.OnPointerUp(c);
+			base.OnPointerUp(args);
 		}
 
 		protected override void OnDraw(Float2 origin)

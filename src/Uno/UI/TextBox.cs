@@ -55,12 +55,12 @@ namespace Uno.UI
 			base.OnLostFocus(args);
 		}
 
-		protected override void OnTextInput(TextInputArgs c)
+		protected override void OnTextInput(TextInputArgs args)
 		{
 			string txt = Text ?? "";
-			for (int i = 0; i < c.Text.Length; i++)
+			for (int i = 0; i < args.Text.Length; i++)
 			{
-				char nChar = c.Text[i];
+				char nChar = args.Text[i];
 				switch (nChar)
 				{
 					case '\n':
@@ -175,32 +175,32 @@ namespace Uno.UI
 			}
 		}
 		
-		protected override void OnPointerUp(PointerUpArgs c)
+		protected override void OnPointerUp(PointerUpArgs args)
 		{
-			if (c.IsPointerCaptured)
+			if (args.IsPointerCaptured)
 			{
-				c.ReleasePointer();
-				c.IsHandled = true;
+				args.ReleasePointer();
+				args.IsHandled = true;
 			}
-			base.OnPointerUp(c);
+			base.OnPointerUp(args);
 		}
-		protected override void OnPointerDown(PointerDownArgs c)
+		protected override void OnPointerDown(PointerDownArgs args)
 		{
-			c.CapturePointer();
-			_caret.SetPosition(GetFontOrThrow().GetUsableRenderer(), _textBlock, _textBlock.FromAbsolute(c.PointCoord));
+			args.CapturePointer();
+			_caret.SetPosition(GetFontOrThrow().GetUsableRenderer(), _textBlock, _textBlock.FromAbsolute(args.PointCoord));
 			InvalidateVisual();
 			_caret.ResetBlink();
 			
 			Focus();
-			c.IsHandled = true;
-			BubbleEvent(c);
+			args.IsHandled = true;
+			BubbleEvent(args);
 		}
 
-		protected override void OnPointerMove(PointerMoveArgs c)
+		protected override void OnPointerMove(PointerMoveArgs args)
 		{
-			if (c.IsPointerCaptured)
-			c.IsHandled = true;
-			base.OnPointerMove(c);
+			if (args.IsPointerCaptured)
+			args.IsHandled = true;
+			base.OnPointerMove(args);
 		}
 
 		protected override void OnTextChanged()
